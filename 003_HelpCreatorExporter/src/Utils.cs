@@ -1,0 +1,23 @@
+using InformationManagerLogic.Model;
+using System.Collections.Generic;
+
+namespace HelpCreatorExporter
+{
+    public class Utils
+    {
+        /// <summary>
+        /// Loads settings for every node in the tree depth-first, each parent before its children.
+        /// </summary>
+        public static void LoadNodeSettings(List<DirectoryNode> nodes)
+        {
+            foreach (DirectoryNode n1 in nodes)
+            {
+                n1.NodeSettings.Load();
+                if (n1.Children.Count > 0)
+                {
+                    Utils.LoadNodeSettings(n1.Children);
+                }
+            }
+        }
+    }
+}
