@@ -1,5 +1,6 @@
 using System.IO;
 using DALogic;
+using FileLogic = DALogic.FileLogic;
 
 namespace HtmlPreviewLogic
 {

@@ -1,0 +1,7 @@
+namespace Utils.Observer
+{
+    public interface IObserver
+    {
+        void Notify(Notification info);
+    }
+}
