@@ -56,6 +56,8 @@ namespace HelpCreatorExporter
 
                     Utils.LoadNodeSettings(ProjectLogic.Instance.ProjectData.Root.Children);
 
+                    // The settings file names the help compiler (HelpCompilerPath).
+                    AppSettings.Load();
                     // Language is fixed to English for every export run.
                     AppSettings.Lang = "en";
 

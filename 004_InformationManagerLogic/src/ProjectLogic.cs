@@ -691,7 +691,7 @@ namespace InformationManagerLogic
 			// Empty preview output produces no PDF.
 			if (_projectData.HTMLDocument == null)
 			{
-				_projectData.HTMLDocument = new DADocuments.Logic.HTML.HTMLDocuments();
+				_projectData.HTMLDocument = new TorroZa.Logic.HTML.HTMLDocuments();
 			}
 			
 			if (!string.IsNullOrWhiteSpace(content))

@@ -27,6 +27,9 @@ namespace TorroZa.Dialogs
         {
             LeftBorderOptions = leftBorderOptions;
             InitializeComponent();
+            radioBtnNone.IsChecked = LeftBorderOptions?.PrintFoldMarks == DINType.none;
+            radioBtnTypeA.IsChecked = LeftBorderOptions?.PrintFoldMarks == DINType.A4TypeA;
+            radioBtnTypeB.IsChecked = LeftBorderOptions?.PrintFoldMarks == DINType.A4TypeB;
             // The text box and check box bind two-way to this instance, so edits land in the
             // passed object at once and Cancel does not undo them.
             this.DataContext = LeftBorderOptions;
@@ -154,6 +157,14 @@ namespace TorroZa.Dialogs
         private void toolBtnAuthor_Click(object sender, RoutedEventArgs e)
         {
             InsertPlaceholder(TorroZa.Properties.Resources.PlaceholderAuthor);
+        }
+
+        /// <summary>
+        /// Sets the fold marks to the DIN type of the checked radio button.
+        /// </summary>
+        private void radioBtnFoldMarks_Checked(object sender, RoutedEventArgs e)
+        {
+            LeftBorderOptions.PrintFoldMarks = sender == radioBtnTypeA ? DINType.A4TypeA : sender == radioBtnTypeB ? DINType.A4TypeB : DINType.none;
         }
 
         /// <summary>

@@ -20,8 +20,13 @@ namespace TorroZa.Logic
     /// </summary>
     public class Documents
     {
+        /// <summary>
+        /// The HTML comment that marks a page break.
+        /// </summary>
+        public static readonly string PageBreakComment = "<!-- pagebreak -->";
+
         private double borderBottom;
-        private RadFixedDocument documentOriginal;
+        protected RadFixedDocument documentOriginal;
         private RadFixedDocument pdfDocument;
 
         public Info DocInfos { get; set; }
@@ -266,7 +271,7 @@ namespace TorroZa.Logic
 
         private void DrawFoldMarksToPDF(FixedContentEditor editor, RadFixedPage page)
         {
-            if (LeftBorderOptions.PrintFoldMarks != DINType.None)
+            if (LeftBorderOptions.PrintFoldMarks != DINType.none)
             {
                 double pointWidth = ConvertMillimeterToPoint(4);
                 double pointHeightOne, pointHeightTwo;
@@ -285,7 +290,7 @@ namespace TorroZa.Logic
                 }
                 else
                 {
-                    // Any other value that is not None puts both marks at the top edge (y = 0).
+                    // Any other value that is not none puts both marks at the top edge (y = 0).
                     pointHeightOne = 0;
                     pointHeightTwo = 0;
                 }
@@ -374,7 +379,7 @@ namespace TorroZa.Logic
 
                 Block block = CreateTextBlock(text, 11, rgbColorBlack, HorizontalAlignment.Right);
 
-                double leftMM = ConvertMillimeterToPoint(BorderLeft * 10);
+                double leftMM = ConvertMillimeterToPoint(BorderRight * 10);
                 double topMM = ConvertMillimeterToPoint(BorderTop * 10);
 
                 Size sz = block.Measure(new Size(page.Size.Width - 10, page.Size.Height - 10));

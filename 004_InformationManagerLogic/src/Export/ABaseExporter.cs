@@ -153,7 +153,7 @@ namespace InformationManagerLogic.Export
 			item.Text = txt;
 			// Strips the export root so the search index holds paths relative to the site with
 			// forward slashes, e.g. "a\b\index.html" becomes "a/b/index.html".
-			string fn = exportItem.FileName.Replace(_exportPath + "\\", "");
+			string fn = exportItem.FileName.Replace(_exportPath + Path.DirectorySeparatorChar, "");
 			item.Filename = fn.Replace("\\", "/");
 			// Pages with an empty label stay out of the search index.
 			if (item.Title != "")

@@ -383,11 +383,11 @@ namespace InformationManagerLogic.Export
 		/// </summary>
 		public static string ReplacePageBreakComment(string content)
 		{
-			string x = DADocuments.Logic.Documents.PageBreakComment;
+			string x = TorroZa.Logic.Documents.PageBreakComment;
 			x = x.Replace("<!--", "&lt;!--");
 			x = x.Replace("-->", "--&gt;");
 
-			content = content.Replace(x, DADocuments.Logic.Documents.PageBreakComment);
+			content = content.Replace(x, TorroZa.Logic.Documents.PageBreakComment);
 			return content;
 		}
 	}

@@ -1,4 +1,4 @@
-using DADocuments.Logic;
+using TorroZa.Logic;
 using InformationManagerLogic.Export.Macro;
 using InformationManagerLogic.HtmlEditor;
 using InformationManagerLogic.Model;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using CalroTro.FileLogic;
+using DALogic.FileLogic;
 using InformationManagerLogic.Model;
 using InformationManagerLogic.Images;
 using WebPWrapper;
@@ -38,8 +38,8 @@ namespace InformationManagerLogic.FileOperations
         /// </summary>
         public static string GetApplicationPath()
         {
-            var path = new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase))
-                .LocalPath;
+            var path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase)
+                .LocalPath);
             return path;
         }
 

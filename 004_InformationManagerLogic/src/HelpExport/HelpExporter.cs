@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using CalroTro;
+using DALogic;
 using InformationManagerLogic.Model;
 
 namespace InformationManagerLogic.HelpExport

@@ -25,7 +25,7 @@ namespace InformationManagerLogic.HtmlEditor
             _filePath = Path.GetDirectoryName(fileName);
             _node = node;
 
-            var s = CalroTro.FileLogic.TextFiles.LoadTextFile(fileName);
+            var s = DALogic.FileLogic.TextFiles.LoadTextFile(fileName);
             var content = GetBody(s);
 
             if (content.Trim()=="")

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using InformationManagerLogic.Responsibility;
 using System;
 
 namespace InformationManagerLogic.Model

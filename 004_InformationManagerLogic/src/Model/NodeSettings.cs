@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using InformationManagerLogic.Responsibility;
 using System;
 using System.IO;
 using System.Xml;

@@ -1,10 +1,9 @@
-using DADocuments.Logic.HTML;
+using TorroZa.Logic.HTML;
 using FTP.Logic;
 using GalaSoft.MvvmLight;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Utils.MVVMHelper;
 using Utils.Observer;
 
 namespace InformationManagerLogic.Model
@@ -241,7 +240,7 @@ namespace InformationManagerLogic.Model
             _ftpSettings = new FTPSetting();
             _metaSettings = new MetaSettings();
             _htmlDocument = new HTMLDocuments();
-            _document = new TorroZa.Logic.Documents();
+            _document = _htmlDocument;
             _generalSettings = new GeneralSettings();
             ProjectFileName = "";
             _root = new DirectoryNode(null);
