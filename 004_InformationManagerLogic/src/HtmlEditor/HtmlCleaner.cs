@@ -24,9 +24,7 @@ namespace InformationManagerLogic.HtmlEditor
         }
 
         /// <summary>
-        /// Unlike Clean, this removes every span, including ones with attributes. Only the top
-        /// level uses that mode, because the recursive call runs with onlyEmpty at its default of
-        /// true.
+        /// Unlike Clean, this removes every span, including ones with attributes, at every level.
         /// </summary>
         public string CleanWithSpans(string html)
         {
@@ -71,7 +69,7 @@ namespace InformationManagerLogic.HtmlEditor
                     }
                 }
 
-                RemoveSpans(childNode);
+                RemoveSpans(childNode, onlyEmpty);
             }
         }
     }
