@@ -346,7 +346,7 @@ namespace TorroZa.Logic
                 editor.Position.Rotate(angle);
                 editor.Position.Translate(0, page.Size.Width);
 
-                editor.DrawBlock(block, new Size(page.Size.Width / Math.Abs(Math.Sin(angle)), Double.MaxValue));
+                editor.DrawBlock(block, new Size(page.Size.Width / Math.Abs(Math.Sin(angle * Math.PI / 180)), Double.MaxValue));
             }
         }
 
