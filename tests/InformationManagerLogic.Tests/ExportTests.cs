@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using InformationManagerLogic;
 using InformationManagerLogic.CHM;
 using InformationManagerLogic.Export;
+using InformationManagerLogic.Model;
 using TestShared;
 using Xunit;
 
@@ -38,6 +39,22 @@ namespace InformationManagerLogic.Tests
             Directory.CreateDirectory(_target);
         }
 
+        /// <summary>
+        /// "Getting started" (folder name with a space) includes part.html and holds the menu macro
+        /// and the draft child "Draft note"; "Draft" gets the child "Draft child".
+        /// </summary>
+        private string AddDraftChildrenAndInclude()
+        {
+            string start = TreeHelper.GetFullPathForNode(TestProject.Node("Getting started"));
+            File.WriteAllText(Path.Combine(start, "part.html"), "<p>Included part.</p>");
+            File.AppendAllText(Path.Combine(start, "index.md"), "\n<!--include--part.html--/include-->\n\n<!--internalmenubarnav-->\n");
+            _project.AddPage(TestProject.Node("Draft"), "Draft child", NodeSettings.EditorType.Markdown, "# Draft child\n");
+            _project.AddPage(TestProject.Node("Getting started"), "Draft note", NodeSettings.EditorType.Markdown, "# Note\n").NodeSettings.SetDraft(true);
+            ProjectLogic.Instance.SaveProject();
+            ProjectLogic.Instance.UnselectNode();
+            return start;
+        }
+
         private string Page(string path)
         {
             return File.ReadAllText(Path.Combine(_target, path, "index.html"));
@@ -46,7 +63,12 @@ namespace InformationManagerLogic.Tests
         [Fact]
         public void HtmlExportWritesEveryPageWithTemplateNavigationAndSearch()
         {
+            string start = AddDraftChildrenAndInclude();
+            // A .webp written beside its image earlier reaches the new export folder.
+            File.WriteAllText(Path.Combine(start, "pic.png"), "png");
+            File.WriteAllText(Path.Combine(start, "pic.webp"), "webp");
             LoadAsMainDoes();
+            ProjectLogic.Instance.ProjectData.GeneralSettings.WebPImage = true;
             new HtmlExporter(true, true, ProjectLogic.Instance.ProjectData, _target).DoExport();
 
             string details = Page("Getting_started/Details");
@@ -74,11 +96,15 @@ namespace InformationManagerLogic.Tests
 
             Assert.False(Directory.Exists(Path.Combine(_target, "Draft")));
             Assert.DoesNotContain("Draft", details);
+            Assert.DoesNotContain("Draft", Page("Getting_started"));
+            Assert.Contains("<p>Included part.</p>", Page("Getting_started"));
+            Assert.True(File.Exists(Path.Combine(_target, "Getting_started", "pic.webp")));
         }
 
         [Fact]
         public void ChmExportWritesHelpProjectAndCompilesIt()
         {
+            AddDraftChildrenAndInclude();
             LoadAsMainDoes();
             AppSettings.HelpCompilerPath = HhcStandIn();
             string chm = Path.Combine(_target, "help.chm");
@@ -89,10 +115,16 @@ namespace InformationManagerLogic.Tests
             string toc = File.ReadAllText(Path.Combine(folder, "toc.hhc"));
             Assert.Contains("value=\"Getting_started/Details/index.html\"", toc);
             Assert.DoesNotContain("Draft", toc);
-            Assert.Contains("value=\"Reference\"", File.ReadAllText(Path.Combine(folder, "index.hhk")));
+            string index = File.ReadAllText(Path.Combine(folder, "index.hhk"));
+            Assert.Contains("value=\"Reference\"", index);
+            Assert.DoesNotContain("Draft", index);
             Assert.Contains("IDH_10=Getting_started/index.html", File.ReadAllText(Path.Combine(folder, "alias.h")));
             Assert.Contains("#define IDH_20 20;", File.ReadAllText(Path.Combine(folder, "map.h")));
             Assert.True(new FileInfo(chm).Length > 0);
+
+            // The settings preview fills the breadcrumb macro's tag.
+            string preview = File.ReadAllText(new ChmSettingsPreviewGenerator().GeneratePreview("<!--breadcrumb-->"));
+            Assert.Contains("class=\"breadcrumb\"", preview);
         }
 
         /// <summary>

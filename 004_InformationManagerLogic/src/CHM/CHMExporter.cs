@@ -235,6 +235,8 @@ namespace InformationManagerLogic.CHM
 
 		private string CreateIndexFile(DirectoryNode node)
 		{
+			if (node.NodeSettings.IsDraft())
+				return "";
 			string res = "";
 			if (node.NodeSettings.MetaSettings.Keywords != null && node.NodeSettings.MetaSettings.Keywords != "")
 			{

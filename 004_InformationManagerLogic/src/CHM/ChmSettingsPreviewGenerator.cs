@@ -26,9 +26,7 @@ namespace InformationManagerLogic.CHM
 			string temp = TextFiles.OpenAppTextFile(@"res\chm\" + htmlFile);
 			string breadcrumpTemp = TextFiles.OpenAppTextFile(@"res\chm\preview_bread_" + AppSettings.Lang + ".html");
 			content = content.Replace("<!-- content -->", temp);
-			// The marker here is spelled "breadcrump", which differs from DesignLogic's
-			// "breadcrumb", so only templates using this spelling receive the breadcrumb.
-			content = content.Replace("<!--breadcrump-->", breadcrumpTemp);
+			content = content.Replace("<!--breadcrumb-->", breadcrumpTemp);
 			content = content.Replace("<!-- ROOTPATH -->", "");
 			content = content.Replace("<!--description-->", "");
 			content = content.Replace("<!--author-->", "");

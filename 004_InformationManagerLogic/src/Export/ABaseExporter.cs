@@ -119,7 +119,7 @@ namespace InformationManagerLogic.Export
 				DoNotifiyProgress(_exportProgress.exportProgress, LogicRes.Exporter_DirCreated + " " + outputPath);
 			}
 
-			List<FileNode> nodesWithFiles = TreeHelper.GetFilesForNode(node, true, false);
+			List<FileNode> nodesWithFiles = TreeHelper.GetFilesForNode(node, true, _project.GeneralSettings.WebPImage);
 
 			foreach (var f in nodesWithFiles)
 			{
@@ -136,7 +136,7 @@ namespace InformationManagerLogic.Export
 				{
 					KeyValuePair<string, string> fileEntry = new KeyValuePair<string, string>(sourceFile, targetFile);
 					// An image is queued only when no .webp already sits next to the source, so
-					// existing WebP files are neither regenerated nor copied.
+					// existing WebP files are not regenerated; they are copied with the other files.
 					if (!File.Exists(Path.ChangeExtension(sourceFile, ".webp"))) _imgFiles.Add(fileEntry);
 				}
 			}

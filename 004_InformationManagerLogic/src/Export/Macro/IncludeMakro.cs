@@ -34,7 +34,7 @@ namespace InformationManagerLogic.Export.Macro
             {
                 string filename = match.Groups["FILENAME"].ToString();
                 // The file name is resolved relative to the folder of the node being exported.
-                string path = Path.Combine(ProjectLogic.Instance.ProjectData.ProjectPath, ExportHelper.GetNodePath(node));
+                string path = Path.Combine(ProjectLogic.Instance.ProjectData.ProjectPath, node.Path);
                 path = Path.Combine(path, filename);
                 // A missing file leaves its tag in place.
                 if(File.Exists(path) == true)

@@ -63,6 +63,7 @@ namespace InformationManagerLogic.Export.Macro
             sb.Append("\t\t<ul class=\"dropdown-menu\">" + System.Environment.NewLine);
             foreach (DirectoryNode dirNode in currentNode.Children)
             {
+                if (dirNode.NodeSettings.IsDraft()) continue;
                 string link = ExportHelper.GetLink(dirNode, _selectedNode);
                 sb.Append("\t\t\t<li><a href=\"" + link + "\">" + dirNode.Label + "</a></li>" + System.Environment.NewLine);
             }
