@@ -97,12 +97,12 @@ namespace InformationManagerLogic
                         listOfDelSelectedFiles.Clear();
                     }
 
-                    // A null upload list and an empty one both end with NoSync, and the deletion
-                    // list is then not processed either.
+                    // A null upload list ends with NoSync, and so does an empty one when there is
+                    // nothing to delete either.
                     if (listOfSelectedFiles != null)
                     {
                         //Wurden Dateien ausgewählt, dann übertrage auch nur diese
-                        if (listOfSelectedFiles.Count > 0)
+                        if (listOfSelectedFiles.Count > 0 || listOfDelSelectedFiles.Count > 0)
                         {
                             uploadSelectedFilesToFTPServer(listOfSelectedFiles, listOfDelSelectedFiles);
                         }
@@ -236,7 +236,7 @@ namespace InformationManagerLogic
         {
             try
             {
-                if (!stopWorking && listOfFiles != null && listOfFiles.Count > 0)
+                if (!stopWorking && listOfFiles != null && (listOfFiles.Count > 0 || listOfDelFiles.Count > 0))
                 {
                     // Start der FTP Verbindung
                     ReportProgress(0, LogicRes.FTPUpload_StartUpload);

@@ -166,6 +166,19 @@ namespace FTP.Logic
             return files;
         }
 
+        /// <summary>
+        ///   Downloads a file of the remote folder.
+        /// </summary>
+        internal byte[] DownloadFile(string file)
+        {
+            using (WebResponse response = createRequest(file, WebRequestMethods.Ftp.DownloadFile).GetResponse())
+            using (var stream = new MemoryStream())
+            {
+                response.GetResponseStream().CopyTo(stream);
+                return stream.ToArray();
+            }
+        }
+
         private void listRemoteFolder(string path, Dictionary<string, long> files)
         {
             var lines = new List<string>();
@@ -201,23 +214,23 @@ namespace FTP.Logic
         }
 
         /// <summary>
-        ///   Creates the remote folder and the folders of file below it that this object has not
-        ///   created yet. A folder that already exists is refused with 550, which is ignored.
+        ///   Creates each level of the remote folder and of the folders of file below it that this
+        ///   object has not created yet. A folder that already exists is refused with 550, which is ignored.
         /// </summary>
         private void createFolders(string file)
         {
             string path = "";
-            string[] parts = file.Split('/');
-            for (int i = -1; i < parts.Length - 1; i++)
+            string[] parts = (remoteFolder() + "/" + file).TrimStart('/').Split('/');
+            for (int i = 0; i < parts.Length - 1; i++)
             {
-                path = i < 0 ? "" : path + "/" + parts[i];
-                if (_createdFolders.Contains(path) || (i < 0 && remoteFolder().Length == 0))
+                path = path + "/" + parts[i];
+                if (_createdFolders.Contains(path))
                 {
                     continue;
                 }
                 try
                 {
-                    createRequest(path, WebRequestMethods.Ftp.MakeDirectory).GetResponse().Close();
+                    createRequest(path, WebRequestMethods.Ftp.MakeDirectory, true).GetResponse().Close();
                 }
                 catch (WebException ex)
                 {
@@ -237,12 +250,12 @@ namespace FTP.Logic
         }
 
         /// <summary>
-        ///   Creates a request for path, which is relative to the remote folder.
+        ///   Creates a request for path, which is relative to the remote folder (fromRoot: to the login folder).
         /// </summary>
-        private FtpWebRequest createRequest(string path, string method)
+        private FtpWebRequest createRequest(string path, string method, bool fromRoot = false)
         {
             string uri = "ftp://" + _setting.Server + ":" + _setting.Port;
-            foreach (string part in (remoteFolder() + "/" + path.TrimStart('/')).Split('/'))
+            foreach (string part in ((fromRoot ? "" : remoteFolder()) + "/" + path.TrimStart('/')).Split('/'))
             {
                 if (part.Length > 0)
                 {

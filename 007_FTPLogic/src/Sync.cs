@@ -1,12 +1,15 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 
 namespace FTP.Logic
 {
     /// <summary>
     ///   Compares a local folder with the remote folder of an FTPSetting. A file counts as
-    ///   changed when its size differs from the size in the server's listing.
+    ///   changed when its size differs from the size in the server's listing or, at the same size,
+    ///   when its bytes differ from the file downloaded from the server (every export rewrites all
+    ///   files, so the times tell nothing). Remote files the local folder lacks are to be deleted.
     /// </summary>
     public class Sync
     {
@@ -17,9 +20,10 @@ namespace FTP.Logic
         {
             List<string> localFiles = CreateFileListWithoutPath(folder);
             Dictionary<string, long> remoteFiles;
+            var ftp = new FTP(setting);
             try
             {
-                remoteFiles = new FTP(setting).ListRemoteFiles();
+                remoteFiles = ftp.ListRemoteFiles();
             }
             catch (WebException)
             {
@@ -31,7 +35,9 @@ namespace FTP.Logic
             foreach (string file in localFiles)
             {
                 long size;
-                if (!remoteFiles.TryGetValue(file, out size) || size != new FileInfo(Path.Combine(folder, file)).Length)
+                string localFile = Path.Combine(folder, file);
+                if (!remoteFiles.TryGetValue(file, out size) || size != new FileInfo(localFile).Length
+                    || !ftp.DownloadFile(file).SequenceEqual(File.ReadAllBytes(localFile)))
                 {
                     _listUploadFiles.Add(file);
                 }

@@ -77,7 +77,8 @@ namespace FTPLogic.Tests
             {
                 WriteSite(server);
                 UploadAll(server);
-                Write(server.LocalDir, "pages/a b.html", "page a, longer now");
+                // Same size as before, so only the content tells the change.
+                Write(server.LocalDir, "pages/a b.html", "page b");
                 Directory.Delete(Path.Combine(server.LocalDir, "old"), true);
 
                 var sync = new Sync(server.LocalDir, server.Setting);

@@ -151,6 +151,48 @@ namespace LogicJobs.Tests
             Assert.Contains(LogicRes.FTPUpload_MessagePart1 + " 1 " + LogicRes.FTPUpload_MessagePart3, Messages());
         }
 
+        /// <summary>
+        /// Files and bytes of the site on the server are those of a fresh export of the project.
+        /// </summary>
+        private void AssertSiteIsAFreshExport(string site)
+        {
+            string fresh = Path.Combine(_server.Root, "fresh");
+            var exporter = new InformationManagerLogic.Export.HtmlExporter(false, false, ProjectLogic.Instance.ProjectData, fresh);
+            exporter.ExportFiles(ProjectLogic.Instance.ProjectData);
+            exporter.ExportThread.Join();
+            Func<string, IEnumerable<string>> files = folder => Sync.CreateFileListWithoutPath(folder).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => f + "=" + Convert.ToBase64String(File.ReadAllBytes(Path.Combine(folder, f))));
+            Assert.Equal(files(fresh), files(site));
+        }
+
+        [Fact]
+        public void SynchronizeDeletesARemovedAttachmentAlone()
+        {
+            string attachment = TreeHelper.GetFullPathForNode(TestProject.Node("Getting started"), "plan.txt");
+            File.WriteAllText(attachment, "plan");
+            Start(false);
+            WaitForEnd();
+            Assert.True(File.Exists(Path.Combine(Site, "Getting_started", "plan.txt")));
+
+            File.Delete(attachment);
+            Start(true);
+            List<object> progress = WaitForEnd();
+
+            Assert.Empty(Uploaded(progress));
+            Assert.Equal(new[] { "Getting_started/plan.txt" }, progress.OfType<DeleteProgress>().Select(p => p.FileName));
+            AssertSiteIsAFreshExport(Site);
+        }
+
+        [Fact]
+        public void UploadCreatesATwoLevelRemoteFolder()
+        {
+            _server.Setting.RemoteFolder = "help/v2";
+            Start(false);
+            WaitForEnd();
+
+            AssertSiteIsAFreshExport(Path.Combine(_server.ServerDir, "help", "v2"));
+        }
+
         [Fact]
         public void StopUploadEndsARunningUpload()
         {
