@@ -554,11 +554,19 @@ namespace InformationManagerLogic
             int index = parent_node.Children.IndexOf(folder);
             Directory.Move(path, tempDir);
             Directory.Move(tempDir, targetDir);
+            // The node and its children take the new path, so the refresh keeps them where they are.
+            SetNodePath(folder, Path.Combine(Path.GetDirectoryName(folder.Path), newName));
 
             // Records the parent and the new label so the renamed node can be found again after
             // the tree is rebuilt.
             ProjectData.RenameData.ParentID = parent_node.Id;
             ProjectData.RenameData.NodeLabel = newName;
+        }
+
+        private void SetNodePath(DirectoryNode node, string path)
+        {
+            node.Path = path;
+            node.Children.ForEach(child => SetNodePath(child, Path.Combine(path, child.Label)));
         }
 
         public void RunUpdater()
@@ -591,6 +599,7 @@ namespace InformationManagerLogic
         {
             string path = _projectData.ProjectPath;
             ICSharpCode.SharpZipLib.Zip.FastZip fastZip = new ICSharpCode.SharpZipLib.Zip.FastZip();
+            fastZip.CreateEmptyDirectories = true;
             fastZip.CreateZip(targetFileName, path, true, null);
         }
 

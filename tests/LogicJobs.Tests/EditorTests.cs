@@ -70,6 +70,11 @@ namespace LogicJobs.Tests
 
             doc.SetHTML("<p>no body</p>");
             Assert.Equal("<p>no body</p>", doc.Body);
+
+            var created = new EditorHtmlDocument { Body = "<p>new page</p>" };
+            doc = new EditorHtmlDocument(created.GetHTMLDocument());
+            Assert.Equal("<p>new page</p>", doc.Body);
+            Assert.Equal(created.Head, doc.Head);
         }
     }
 

@@ -105,18 +105,26 @@ namespace ProjectLogicTests
         }
 
         [Fact]
-        public void RenameNodeMovesTheFolderAndLeavesRenameData()
+        public void RenameNodeMovesTheFolderAndKeepsThePagesPlaceIdAndState()
         {
+            _logic.CreateNode(TestProject.Node("Reference"), "Classes");
+            _logic.RefreshProject(true);
+            DirectoryNode reference = TestProject.Node("Reference");
+            reference.Expanded = true;
+            string id = reference.Id, childId = TestProject.Node("Reference/Classes").Id;
             Select("Reference");
             _project.Text = "<html><body><h1>API</h1></body></html>";
 
-            _logic.RenameNode(TestProject.Node("Reference"), "API");
+            _logic.RenameNode(reference, "API");
             _logic.RefreshProject(true);
 
             Assert.Equal(_logic.ProjectData.Root.Id, _logic.ProjectData.RenameData.ParentID);
             Assert.Equal("API", _logic.ProjectData.RenameData.NodeLabel);
             Assert.False(Directory.Exists(PageFile("Reference", "")));
-            Assert.Equal(new[] { "Getting started", "Draft", "API" }, Labels(""));
+            Assert.Equal(new[] { "Getting started", "API", "Draft" }, Labels(""));
+            Assert.Equal(id, TestProject.Node("API").Id);
+            Assert.True(TestProject.Node("API").Expanded);
+            Assert.Equal(childId, TestProject.Node("API/Classes").Id);
             Assert.Equal("<html><body><h1>API</h1></body></html>", File.ReadAllText(PageFile("API", "index.html")));
         }
 

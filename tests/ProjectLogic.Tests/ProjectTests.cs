@@ -114,10 +114,14 @@ namespace ProjectLogicTests
         }
 
         [Fact]
-        public void ArchiveZipsTheProjectFolder()
+        public void ArchiveZipsTheProjectFolderWithPagesThatHaveNoFile()
         {
+            _logic.CreateNode(_logic.ProjectData.Root, "Empty");
             string zip = Path.Combine(_project.Folder, "backup.zip");
             _logic.Archive(zip);
+            new FastZip { CreateEmptyDirectories = true }.ExtractZip(zip, Path.Combine(_project.Folder, "unpacked"), null);
+
+            Assert.True(Directory.Exists(Path.Combine(_project.Folder, "unpacked", "Empty")));
 
             using (ZipFile file = new ZipFile(zip))
             {

@@ -13,7 +13,7 @@ namespace InformationManagerLogic.HtmlEditor
 
         public EditorHtmlDocument()
         {
-            _head = $"<html>{System.Environment.NewLine}<head>{System.Environment.NewLine}</head>{System.Environment.NewLine}";
+            _head = $"<html>{System.Environment.NewLine}<head>{System.Environment.NewLine}</head>{System.Environment.NewLine}<body>";
         }
 
 
