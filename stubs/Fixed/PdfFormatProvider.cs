@@ -1,6 +1,8 @@
 // Stands in for Telerik.Windows.Documents.Fixed.FormatProviders.Pdf.PdfFormatProvider:
 // a small working replacement written from the callers in 001_TorroZa. Import reads a PDF with
-// iTextSharp's PdfReader; Export writes each page (the imported page below, then the drawings).
+// iTextSharp's PdfReader (page size as shown, with /Rotate); Export writes each page (the imported
+// page below, turned back by its /Rotate, then the drawings).
+using System;
 using System.IO;
 using System.Windows;
 using iTextSharp.text;
@@ -23,7 +25,7 @@ namespace Telerik.Windows.Documents.Fixed.FormatProviders.Pdf
             RadFixedDocument document = new RadFixedDocument();
             for (int i = 1; i <= reader.NumberOfPages; i++)
             {
-                Rectangle size = reader.GetPageSize(i);
+                Rectangle size = reader.GetPageSizeWithRotation(i);
                 document.Pages.Add(new RadFixedPage { Size = new Size(size.Width / PointsPerUnit, size.Height / PointsPerUnit), Source = reader, SourcePage = i });
             }
             return document;
@@ -48,7 +50,9 @@ namespace Telerik.Windows.Documents.Fixed.FormatProviders.Pdf
                 PdfContentByte cb = writer.DirectContent;
                 if (page.Source != null)
                 {
-                    cb.AddTemplate(writer.GetImportedPage(page.Source, page.SourcePage), 0, 0);
+                    int rotation = page.Source.GetPageRotation(page.SourcePage);
+                    float cos = (float)Math.Round(Math.Cos(rotation * Math.PI / 180)), sin = (float)Math.Round(Math.Sin(rotation * Math.PI / 180));
+                    cb.AddTemplate(writer.GetImportedPage(page.Source, page.SourcePage), cos, -sin, sin, cos, rotation >= 180 ? pdf.PageSize.Width : 0, rotation == 90 || rotation == 180 ? height : 0);
                 }
                 // page units: 1/96 inch, y down from the top edge
                 cb.SaveState();

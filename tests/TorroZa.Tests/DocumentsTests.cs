@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
 using iTextSharp.text;
@@ -26,7 +27,7 @@ namespace TorroZa.Tests
             Directory.Delete(_dir, true);
         }
 
-        private string MakeTwoPagePdf()
+        private string MakeTwoPagePdf(bool rotateSecond = false)
         {
             string file = Path.Combine(_dir, "in.pdf");
             using (Stream stream = File.Create(file))
@@ -35,6 +36,7 @@ namespace TorroZa.Tests
                 PdfWriter.GetInstance(document, stream);
                 document.Open();
                 document.Add(new Paragraph("Body one"));
+                if (rotateSecond) document.SetPageSize(PageSize.A4.Rotate());
                 document.NewPage();
                 document.Add(new Paragraph("Body two"));
                 document.Close();
@@ -54,12 +56,26 @@ namespace TorroZa.Tests
             return file;
         }
 
-        private static string PdfText(string file, int page)
+        // pdftohtml -xml: page size, text lines and images with their place (top, left, width, height; y down)
+        private static XmlDocument PdfXml(string file, int page)
         {
-            ProcessStartInfo info = new ProcessStartInfo("pdftotext", $"-raw -f {page} -l {page} \"{file}\" -")
+            XmlDocument xml = new XmlDocument { XmlResolver = null };
+            xml.LoadXml(PdfText(file, page, "-xml -stdout -zoom 1", "pdftohtml"));
+            return xml;
+        }
+
+        private static int Value(XmlDocument xml, string path)
+        {
+            return int.Parse(xml.SelectSingleNode(path).Value);
+        }
+
+        private static string PdfText(string file, int page, string options = "-raw", string tool = "pdftotext")
+        {
+            ProcessStartInfo info = new ProcessStartInfo(tool, $"{options} -f {page} -l {page} \"{file}\" -")
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                WorkingDirectory = Path.GetDirectoryName(file)
             };
             using (Process process = Process.Start(info))
             {
@@ -90,6 +106,16 @@ namespace TorroZa.Tests
                 Assert.Contains("Side", text);
                 Assert.Contains("Shareware", string.Concat(text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
             }
+        }
+
+        [Fact]
+        public void RotatedPageStaysLandscapeAndReadsLeftToRight()
+        {
+            XmlDocument xml = PdfXml(Stamp(new Documents(MakeTwoPagePdf(true))), 2);
+
+            // landscape as the input shows it, its text across the page, not turned sideways
+            Assert.InRange(Value(xml, "//page/@width"), Value(xml, "//page/@height") + 1, 10000);
+            Assert.InRange(Value(xml, "//text[.='Body two']/@width"), Value(xml, "//text[.='Body two']/@height") + 1, 10000);
         }
 
         [Fact]
@@ -147,6 +173,27 @@ namespace TorroZa.Tests
             Assert.Contains("Second part", PdfText(file, 2));
             Assert.Contains("2/2", PdfText(file, 2));
             Assert.DoesNotContain("color", PdfText(file, 1));
+        }
+
+        [Fact]
+        public void HtmlImagesFitTheColumnInBlocksOfTheirOwn()
+        {
+            string file = Path.Combine(_dir, "images.pdf");
+            new System.Drawing.Bitmap(900, 100).Save(Path.Combine(_dir, "wide.png"), ImageFormat.Png);
+            new System.Drawing.Bitmap(300, 150).Save(Path.Combine(_dir, "small.png"), ImageFormat.Png);
+            HTMLDocuments doc = new HTMLDocuments();
+            doc.HTML = "<p>First paragraph</p><p><img src=\"wide.png\"></p><p><img src=\"small.png\"></p><p>Second paragraph</p>";
+            doc.RootPath = _dir;
+
+            doc.CreatePDFFile(file);
+
+            XmlDocument xml = PdfXml(file, 1);
+            Assert.Equal(2, xml.SelectNodes("//image").Count);
+            // the wide one within the column (right border 2 cm) at 9:1, the small one between the paragraphs
+            Assert.InRange(Value(xml, "//image[1]/@left") + Value(xml, "//image[1]/@width"), 0, Value(xml, "//page/@width") - 56);
+            Assert.InRange(Value(xml, "//image[1]/@width") / Value(xml, "//image[1]/@height"), 8, 10);
+            Assert.InRange(Value(xml, "//image[2]/@top"), Value(xml, "//text[1]/@top") + Value(xml, "//text[1]/@height"), 842);
+            Assert.InRange(Value(xml, "//text[2]/@top"), Value(xml, "//image[2]/@top") + Value(xml, "//image[2]/@height"), 842);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using iTextSharp.text;
 using iTextSharp.text.html.simpleparser;
@@ -46,6 +47,12 @@ namespace TorroZa.Logic.HTML
                     }
                     foreach (IElement element in HtmlWorker.ParseToList(new StringReader(pages[i]), new StyleSheet(), interfaceProps))
                     {
+                        // zu breite Bilder im Seitenverhältnis auf die Spaltenbreite verkleinern
+                        Image image = element as Image;
+                        if (image != null && image.ScaledWidth > document.Right - document.Left)
+                        {
+                            image.ScaleAbsolute(document.Right - document.Left, image.ScaledHeight * (document.Right - document.Left) / image.ScaledWidth);
+                        }
                         document.Add(element);
                     }
                 }
@@ -79,6 +86,12 @@ namespace TorroZa.Logic.HTML
 
             public Image GetImage(string src, INullValueDictionary<string, string> h, ChainedProperties cprops, IDocListener doc)
             {
+                // ohne align setzt HtmlWorker das Bild als Zeichen mit der Zeilenhöhe in die Zeile (über die Zeile davor,
+                // zu breite fallen weg): so steht es als eigener Block, nur in Link, Liste und Tabelle bleibt es in der Zeile
+                if (h["align"] == null && !cprops.Chain.Any(c => c.Tag == "a" || c.Tag == "li" || c.Tag == "td" || c.Tag == "th"))
+                {
+                    h["align"] = "left";
+                }
                 return Image.GetInstance(Path.Combine(_rootPath, src));
             }
         }
