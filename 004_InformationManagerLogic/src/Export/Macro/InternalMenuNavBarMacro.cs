@@ -19,7 +19,7 @@ namespace InformationManagerLogic.Export.Macro
             sb.Append("<div class=\"collapse navbar-collapse\">" + System.Environment.NewLine);
             sb.Append("\t<ul class=\"nav navbar-nav\">" + System.Environment.NewLine);
 
-            // Only the top project level is iterated. Drafts are left out there.
+            // Only the top project level is iterated. Drafts are left out, here and in the dropdown.
             for (int i = 0; i < ProjectLogic.Instance.ProjectData.Root.Children.Count; i++)
             {
                 DirectoryNode n = ProjectLogic.Instance.ProjectData.Root.Children[i];
