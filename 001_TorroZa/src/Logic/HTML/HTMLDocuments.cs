@@ -49,9 +49,10 @@ namespace TorroZa.Logic.HTML
                     {
                         // zu breite Bilder im Seitenverhältnis auf die Spaltenbreite verkleinern
                         Image image = element as Image;
-                        if (image != null && image.ScaledWidth > document.Right - document.Left)
+                        float column = document.Right - document.Left;
+                        if (image != null && image.ScaledWidth > column)
                         {
-                            image.ScaleAbsolute(document.Right - document.Left, image.ScaledHeight * (document.Right - document.Left) / image.ScaledWidth);
+                            image.ScaleAbsolute(column, image.ScaledHeight * column / image.ScaledWidth);
                         }
                         document.Add(element);
                     }
