@@ -2,8 +2,8 @@ using System.Windows;
 
 namespace TorroZa {
     /// <summary>
-    /// Declares no members; all behaviour comes from the WPF Application base.
+    /// Declares no members here; the rest comes from its markup and the WPF Application base.
     /// </summary>
-    public class App : Application {
+    public partial class App : Application {
     }
 }

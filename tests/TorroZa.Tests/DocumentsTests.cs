@@ -92,6 +92,7 @@ namespace TorroZa.Tests
             doc.DocInfos.Title = "Report";
             doc.Header.TextRight = Resources.PlaceholderTitle + " / " + Resources.PlathholderFilename;
             doc.Footer.TextMiddle = "Page " + Resources.PlaceholderPageNumber + " of " + Resources.PlaceholderPageNumbers;
+            doc.Footer.TextRight = "Foot";
             doc.LeftBorderOptions.Text = "Side";
             doc.LeftBorderOptions.PrintFoldMarks = DINType.A4TypeB;
             doc.WatermarkShareware = "Shareware";
@@ -106,6 +107,12 @@ namespace TorroZa.Tests
                 Assert.Contains("Side", text);
                 Assert.Contains("Shareware", string.Concat(text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)));
             }
+
+            // the right header ends where the right footer does, at the right border
+            XmlDocument xml = PdfXml(file, 1);
+            int headerEnd = Value(xml, "//text[.='Report / in.pdf']/@left") + Value(xml, "//text[.='Report / in.pdf']/@width");
+            int footerEnd = Value(xml, "//text[.='Foot']/@left") + Value(xml, "//text[.='Foot']/@width");
+            Assert.InRange(headerEnd - footerEnd, -2, 2);
         }
 
         [Fact]
