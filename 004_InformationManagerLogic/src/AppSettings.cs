@@ -182,6 +182,8 @@ namespace InformationManagerLogic
         /// </summary>
         public static void ResetDefaults()
         {
+            _projectSplitter = 420;
+            _helpCompilerPath = @"c:\Program Files (x86)\HTML Help Workshop\hhc.exe";
             _editorSplitter = 243;
             _windowWidth = 1055;
             _windowHeight = 848;

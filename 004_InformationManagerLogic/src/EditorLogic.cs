@@ -6,9 +6,10 @@ namespace InformationManagerLogic
     {
         public string GenerateDateString()
         {
-            // The format follows the current culture. DateTime.Now is read twice, so the date and
-            // the time come from two separate readings.
-            return DateTime.Now.ToShortDateString() + " - " + DateTime.Now.ToShortTimeString();
+            // The format follows the current culture. DateTime.Now is read once, so the date and
+            // the time come from the same reading.
+            DateTime now = DateTime.Now;
+            return now.ToShortDateString() + " - " + now.ToShortTimeString();
         }
 
         /// <summary>

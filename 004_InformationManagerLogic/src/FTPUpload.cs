@@ -25,6 +25,7 @@ namespace InformationManagerLogic
         private HtmlExporter _exporter;                 //Exporter Objekt
         private FTPSetting _ftpSettings;                //FTP Settings
         private bool stopWorking = false;               //Variable um die Verbindung zum FTP-Server zu beenden
+        private ErrorProgress _ftpError;                //Fehler, den der FTP-Thread gemeldet hat
 
         /// <summary>
         ///   Getter Methode von _listFiles
@@ -64,7 +65,14 @@ namespace InformationManagerLogic
         /// <param name="e">RunWorkerCompletedEventArgs</param>
         protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Target.Done(e.Result, LogicRes.FTPUpload_UploadSuccess);
+            if (e.Error != null)
+            {
+                Target.Done(null, LogicRes.FTPUpload_Error + e.Error.Message);
+            }
+            else
+            {
+                Target.Done(e.Result, LogicRes.FTPUpload_UploadSuccess);
+            }
         }
 
         /// <summary>
@@ -135,6 +143,8 @@ namespace InformationManagerLogic
             }
             catch (Exception)
             {
+                // The failure ends the worker, so the completion handler reports it.
+                throw;
             }
         }
 
@@ -210,6 +220,12 @@ namespace InformationManagerLogic
                         Thread.Sleep(300);
                     }
 
+                    // The FTP thread reports a failed login or transfer only as an event.
+                    if (_ftpError != null)
+                    {
+                        throw new Exception(_ftpError.Message);
+                    }
+
                     ReportProgress(0, LogicRes.FTPUpload_UploadFinished);
                 }
             }
@@ -260,6 +276,12 @@ namespace InformationManagerLogic
                     {
                         // nothing to do here
                         Thread.Sleep(300);
+                    }
+
+                    // The FTP thread reports a failed login or transfer only as an event.
+                    if (_ftpError != null)
+                    {
+                        throw new Exception(_ftpError.Message);
                     }
 
                     ReportProgress(0, LogicRes.FTPUpload_UploadFinished);
@@ -330,6 +352,7 @@ namespace InformationManagerLogic
 
         private void ErrorMessage(ErrorProgress errorMessage)
         {
+            _ftpError = errorMessage;
             ReportProgress(0, errorMessage);
         }
 

@@ -82,9 +82,13 @@ namespace InformationManagerLogic
             this.RefreshProject(false);
             ProjectData.NotifyObservers(new Notification(Notification.Type.ProjectLoaded));
 
-            // A new watcher is created on every load. It watches the whole project folder,
-            // including subfolders, and every change, create, delete or rename becomes a
-            // ProjectFilesChanged notification.
+            // A new watcher is created on every load, and the previous one is released. It watches
+            // the whole project folder, including subfolders, and every change, create, delete or
+            // rename becomes a ProjectFilesChanged notification.
+            if (_watcher != null)
+            {
+                _watcher.Dispose();
+            }
             _watcher = new FileSystemWatcher();
             _watcher.IncludeSubdirectories = true;
             _watcher.Path = _projectData.ProjectPath;
@@ -232,17 +236,16 @@ namespace InformationManagerLogic
             if (_projectData.SelectedNode != null)
             {
                 string fileName = TreeHelper.GetFullPathForNode(_projectData.SelectedNode, _projectData.SelectedNode.GetSaveFileName());
-                // Any exception is swallowed here. If the write throws, StartFileSystemWatch is
-                // skipped and watching stays off until it is started again.
+                // A failed write reaches the caller, and watching starts again either way.
                 try
                 {
                     StopFileSystemWatch();
                     FileSystem.SaveTextFile(fileName, content);
                     _projectData.SelectedNode.Save();
-                    StartFileSystemWatch();
                 }
-                catch
+                finally
                 {
+                    StartFileSystemWatch();
                 }
             }
         }
@@ -553,7 +556,16 @@ namespace InformationManagerLogic
             DirectoryNode parent_node = TreeHelper.GetNode(folder.Parent.Id);
             int index = parent_node.Children.IndexOf(folder);
             Directory.Move(path, tempDir);
-            Directory.Move(tempDir, targetDir);
+            try
+            {
+                Directory.Move(tempDir, targetDir);
+            }
+            catch
+            {
+                // The folder gets its old name back, so the page stays in the tree.
+                Directory.Move(tempDir, path);
+                throw;
+            }
             // The node and its children take the new path, so the refresh keeps them where they are.
             SetNodePath(folder, Path.Combine(Path.GetDirectoryName(folder.Path), newName));
 

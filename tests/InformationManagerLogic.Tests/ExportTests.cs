@@ -2,10 +2,13 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
 using InformationManagerLogic;
 using InformationManagerLogic.CHM;
 using InformationManagerLogic.Export;
 using InformationManagerLogic.Model;
+using InformationManagerLogic.Tasks;
 using TestShared;
 using Xunit;
 
@@ -17,10 +20,18 @@ namespace InformationManagerLogic.Tests
     /// The exporter's jobs as its Main joins them: LoadProject, the node settings, then the
     /// HTML or CHM exporter.
     /// </summary>
-    public class ExportTests : IDisposable
+    public class ExportTests : ITaskTarget, IDisposable
     {
         private readonly TestProject _project = new TestProject();
         private readonly string _target = Path.Combine(Path.GetTempPath(), "export_" + Guid.NewGuid().ToString("N"));
+        private readonly ManualResetEventSlim _done = new ManualResetEventSlim();
+        private string _doneMessage;
+
+        void ITaskTarget.Done(object result, string message)
+        {
+            _doneMessage = message;
+            _done.Set();
+        }
 
         public void Dispose()
         {
@@ -67,8 +78,15 @@ namespace InformationManagerLogic.Tests
             // A .webp written beside its image earlier reaches the new export folder.
             File.WriteAllText(Path.Combine(start, "pic.png"), "png");
             File.WriteAllText(Path.Combine(start, "pic.webp"), "webp");
+            File.WriteAllText(Path.Combine(start, "R&D.png"), "png");
+            File.WriteAllText(Path.Combine(start, "R&D.webp"), "webp");
+            File.AppendAllText(Path.Combine(start, "index.md"), "\n<img src=\"R&D.png\" alt=\"Tom & Jerry\" />\n");
             LoadAsMainDoes();
-            ProjectLogic.Instance.ProjectData.GeneralSettings.WebPImage = true;
+            GeneralSettings settings = ProjectLogic.Instance.ProjectData.GeneralSettings;
+            settings.WebPImage = true;
+            settings.Sitemap = true;
+            settings.ImageSitemap = true;
+            settings.UrlProject = "http://example.org/";
             new HtmlExporter(true, true, ProjectLogic.Instance.ProjectData, _target).DoExport();
 
             string details = Page("Getting_started/Details");
@@ -98,7 +116,14 @@ namespace InformationManagerLogic.Tests
             Assert.DoesNotContain("Draft", details);
             Assert.DoesNotContain("Draft", Page("Getting_started"));
             Assert.Contains("<p>Included part.</p>", Page("Getting_started"));
+            // The internal menu closes what it opens.
+            Assert.Equal(Regex.Matches(Page("Getting_started"), "<div").Count, Regex.Matches(Page("Getting_started"), "</div>").Count);
             Assert.True(File.Exists(Path.Combine(_target, "Getting_started", "pic.webp")));
+
+            // The sitemap stays XML with an ampersand in a file name and an alt text.
+            XmlDocument sitemap = new XmlDocument();
+            sitemap.Load(Path.Combine(_target, "sitemap.xml"));
+            Assert.Contains("http://example.org/Getting_started/R&D.pngTom & Jerry", sitemap.InnerText);
         }
 
         [Fact]
@@ -125,6 +150,12 @@ namespace InformationManagerLogic.Tests
             // The settings preview fills the breadcrumb macro's tag.
             string preview = File.ReadAllText(new ChmSettingsPreviewGenerator().GeneratePreview("<!--breadcrumb-->"));
             Assert.Contains("class=\"breadcrumb\"", preview);
+
+            // Started as the main window starts it, a failed export reports its error, not success.
+            AppSettings.HelpCompilerPath = Path.Combine(folder, "toc.hhc");
+            new CHMExporter(true, true, ProjectLogic.Instance.ProjectData, chm) { Target = this }.Start();
+            Assert.True(_done.Wait(TimeSpan.FromSeconds(60)), "no Done");
+            Assert.NotEqual(LogicRes.Exporter_ExportSuccess, _doneMessage);
         }
 
         /// <summary>

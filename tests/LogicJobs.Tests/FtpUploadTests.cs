@@ -184,6 +184,16 @@ namespace LogicJobs.Tests
         }
 
         [Fact]
+        public void AWrongPasswordIsReportedAsAFailure()
+        {
+            _server.Setting.Password = "wrong";
+            Start(false);
+
+            Assert.True(_done.Wait(TimeSpan.FromSeconds(60)), "no Done");
+            Assert.StartsWith(LogicRes.FTPUpload_Error, _doneMessage);
+        }
+
+        [Fact]
         public void UploadCreatesATwoLevelRemoteFolder()
         {
             _server.Setting.RemoteFolder = "help/v2";

@@ -102,6 +102,11 @@ namespace ProjectLogicTests
 
             Assert.Null(_logic.ProjectData.SelectedNode);
             Assert.Equal("# Details\n\nNew text.\n", File.ReadAllText(PageFile("Getting started/Details", "index.md")));
+
+            // A page that can't be saved, its folder gone, says so instead of losing the text.
+            Select("Getting started/Details");
+            Directory.Delete(PageFile("Getting started/Details", ""), true);
+            Assert.ThrowsAny<IOException>(() => _logic.UnselectNode());
         }
 
         [Fact]
@@ -126,6 +131,12 @@ namespace ProjectLogicTests
             Assert.True(TestProject.Node("API").Expanded);
             Assert.Equal(childId, TestProject.Node("API/Classes").Id);
             Assert.Equal("<html><body><h1>API</h1></body></html>", File.ReadAllText(PageFile("API", "index.html")));
+
+            // A name a sibling already has is refused, and the page keeps its folder and place.
+            Assert.ThrowsAny<IOException>(() => _logic.RenameNode(TestProject.Node("API"), "Getting started"));
+            _logic.RefreshProject(true);
+            Assert.Equal(new[] { "Getting started", "API", "Draft" }, Labels(""));
+            Assert.Equal(id, TestProject.Node("API").Id);
         }
 
         [Fact]

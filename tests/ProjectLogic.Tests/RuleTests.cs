@@ -89,13 +89,19 @@ namespace ProjectLogicTests
                 File.WriteAllText(Path.Combine(project.Folder, "Manual", "Draft", "Child", "index.md"), "# Child");
                 StringBuilder page = new StringBuilder("<!--toc--><!--sitemap-->");
 
-                new MacroProcessor().Process(ref page, ProjectLogic.Instance.ProjectData.Root, false);
+                MacroProcessor processor = new MacroProcessor();
+                processor.Process(ref page, ProjectLogic.Instance.ProjectData.Root, false);
 
                 string html = page.ToString();
                 Assert.Contains("Getting_started/Details/index.html", html);
                 Assert.Contains("Reference/index.html", html);
                 Assert.DoesNotContain("Draft", html);
                 Assert.DoesNotContain("Child", html);
+
+                // The same processor gives the next page the same navigation, not one more copy.
+                StringBuilder next = new StringBuilder("<!--toc--><!--sitemap-->");
+                processor.Process(ref next, ProjectLogic.Instance.ProjectData.Root, false);
+                Assert.Equal(html, next.ToString());
             }
         }
     }

@@ -223,7 +223,14 @@ namespace InformationManagerLogic.CHM
 
 		protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			Target.Done(e.Result, LogicRes.Exporter_ExportSuccess);
+			if (e.Error != null)
+			{
+				Target.Done(null, e.Error.Message);
+			}
+			else
+			{
+				Target.Done(e.Result, LogicRes.Exporter_ExportSuccess);
+			}
 		}
 
 		protected override void BaseBackgroundTask_DoWork(object sender, DoWorkEventArgs e)
@@ -306,8 +313,8 @@ namespace InformationManagerLogic.CHM
 			file = file.Replace("\\", "/");
 			string res = "";
 			res += "<LI><OBJECT type=\"text/sitemap\">" + System.Environment.NewLine;
-			// Labels are inserted without escaping, so a quote character ends the attribute early.
-			res += "<param name=\"Name\" value=\"" + label + "\">" + System.Environment.NewLine;
+			// A quote in a label is written as &quot;, so it does not end the attribute.
+			res += "<param name=\"Name\" value=\"" + label.Replace("\"", "&quot;") + "\">" + System.Environment.NewLine;
 			// Nodes marked as directories get no Local parameter, so their entries open no page.
 			if(!n.NodeSettings.MetaSettings.ChmDirectory)
 			{

@@ -44,9 +44,8 @@ namespace InformationManagerLogic.DesignConfigLogic
 						found = true;
 					}
 				}
-				// The default instance itself is added, not a clone, so later edits change the
-				// entry in _data as well.
-				if (!found) PlaceHolders.Add(defPlaceholder);
+				// A clone is added, so later edits leave the default in _data unchanged.
+				if (!found) PlaceHolders.Add(defPlaceholder.Clone());
 			}
 		}
 

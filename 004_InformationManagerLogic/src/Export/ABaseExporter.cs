@@ -78,7 +78,14 @@ namespace InformationManagerLogic.Export
 
 		protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			Target.Done(e.Result, LogicRes.Exporter_ExportSuccess);
+			if (e.Error != null)
+			{
+				Target.Done(null, e.Error.Message);
+			}
+			else
+			{
+				Target.Done(e.Result, LogicRes.Exporter_ExportSuccess);
+			}
 		}
 
 		protected override void BaseBackgroundTask_DoWork(object sender, DoWorkEventArgs e)
@@ -207,8 +214,12 @@ namespace InformationManagerLogic.Export
 						string targetFile = Path.ChangeExtension(currentFile.Value, ".webp");
 						File.Copy(webpFile, targetFile, true);
 
-						ReportProgress(0, LogicRes.Exporter_WebPCreated + " " + webpFile);
-						DoNotifiyProgress(_exportProgress.exportProgress, LogicRes.Exporter_WebPCreated + " " + webpFile);
+						// One thread at a time fills the shared progress object and reports it.
+						lock (_exportProgress)
+						{
+							ReportProgress(0, LogicRes.Exporter_WebPCreated + " " + webpFile);
+							DoNotifiyProgress(_exportProgress.exportProgress, LogicRes.Exporter_WebPCreated + " " + webpFile);
+						}
 					});
 				}
 			}

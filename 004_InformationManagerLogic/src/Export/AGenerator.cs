@@ -170,15 +170,15 @@ namespace InformationManagerLogic.Export
 				string Offsetstring = "";
 
 				Year = _meta.Date.Year.ToString();
-				Month = _meta.Date.Month.ToString();
-				Day = _meta.Date.Day.ToString();
+				Month = _meta.Date.Month.ToString("00");
+				Day = _meta.Date.Day.ToString("00");
 				content = RemoveMetaTags(content, "date");
 
 				if (_meta.IsTime)
 				{
-					Hour = _meta.Time.Hour.ToString();
-					Minute = _meta.Time.Minute.ToString();
-					Second = _meta.Time.Second.ToString();
+					Hour = _meta.Time.Hour.ToString("00");
+					Minute = _meta.Time.Minute.ToString("00");
+					Second = _meta.Time.Second.ToString("00");
 
 					// Only whole hours of the standard offset are used, and daylight saving is
 					// ignored; an offset of 5:30 is written as "+05:00".
@@ -253,18 +253,18 @@ namespace InformationManagerLogic.Export
 				content = RemoveMetaHttpEqivTags(content, "expires");
 				Year = _meta.DateExpires.Year.ToString();
 				int m = _meta.DateExpires.Month;
-				Day = _meta.DateExpires.Day.ToString();
+				Day = _meta.DateExpires.Day.ToString("00");
 				var d = _meta.DateExpires.DayOfWeek;
-				// Day and month names come from en-US, so the expires header reads like "Mon, 3
-				// Feb 2025 14:5:9 GMT" whatever the local culture; fields are not zero-padded.
+				// Day and month names come from en-US, so the expires header reads like "Mon, 03
+				// Feb 2025 14:05:09 GMT" whatever the local culture.
 				var c = new System.Globalization.CultureInfo("en-US");
 				Weekday = c.DateTimeFormat.GetAbbreviatedDayName(d);
 				Monthname = c.DateTimeFormat.GetAbbreviatedMonthName(m);
 				if (_meta.IsTimeExpires)
 				{
-					Hour = _meta.TimeExpires.Hour.ToString();
-					Minute = _meta.TimeExpires.Minute.ToString();
-					Second = _meta.TimeExpires.Second.ToString();
+					Hour = _meta.TimeExpires.Hour.ToString("00");
+					Minute = _meta.TimeExpires.Minute.ToString("00");
+					Second = _meta.TimeExpires.Second.ToString("00");
 					MetaHeadData += "<meta http-equiv=\"expires\" content=\"" + Weekday + ", " + Day + " " + Monthname + " " + Year + " " + Hour + ":" + Minute + ":" + Second + " GMT\">\n";
 				}
 				else

@@ -113,7 +113,7 @@ namespace InformationManagerLogic.Export
 			{
 				string tmpPath = _projecturl + "/" + ExportHelper.GetNodePath(node);
 				xmlStringBuilder.Append("<url>\n");
-				xmlStringBuilder.Append("<loc>" + tmpPath + "index.html</loc>\n");
+				xmlStringBuilder.Append("<loc>" + System.Security.SecurityElement.Escape(tmpPath) + "index.html</loc>\n");
 
 				if (_project.GeneralSettings.ImageSitemap)
 				{
@@ -122,11 +122,11 @@ namespace InformationManagerLogic.Export
 						if (FileSystem.IsImage(file.Label))
 						{
 							xmlStringBuilder.Append("<image:image>\n");
-							xmlStringBuilder.Append("<image:loc>" + tmpPath + file.Label + "</image:loc>\n");
+							xmlStringBuilder.Append("<image:loc>" + System.Security.SecurityElement.Escape(tmpPath + file.Label) + "</image:loc>\n");
 
 							// Finds the img tag whose src is exactly the file name, to take its
 							// alt and title for the caption and title.
-							Regex regex = new Regex("<[ ]*(?i)img.*(?i)src[ ]*=[ ]*\"" + Regex.Escape(file.Label) + @"\"".*\/[ ]*>", RegexOptions.IgnoreCase);
+							Regex regex = new Regex("<[ ]*(?i)img[^>]*(?i)src[ ]*=[ ]*\"" + Regex.Escape(file.Label) + @"\""[^>]*\/[ ]*>", RegexOptions.IgnoreCase);
 							Match match = regex.Match(content);
 
 							if (match.Success)
@@ -143,18 +143,18 @@ namespace InformationManagerLogic.Export
 								if (match_alt.Success)
 								{
 									// Takes the text between the first and last quote of the
-									// matched attribute.
+									// matched attribute, as plain text escaped for XML.
 									start = match_alt.Value.IndexOf("\"") + 1;
 									end = match_alt.Value.LastIndexOf("\"");
 									string alt = match_alt.Value.Substring(start, end - start);
-									xmlStringBuilder.Append("<image:caption>" + alt + "</image:caption>\n");
+									xmlStringBuilder.Append("<image:caption>" + System.Security.SecurityElement.Escape(System.Net.WebUtility.HtmlDecode(alt)) + "</image:caption>\n");
 								}
 								if (match_title.Success)
 								{
 									start = match_title.Value.IndexOf("\"") + 1;
 									end = match_title.Value.LastIndexOf("\"");
 									string title = match_title.Value.Substring(start, end - start);
-									xmlStringBuilder.Append("<image:title>" + title + "</image:title>\n");
+									xmlStringBuilder.Append("<image:title>" + System.Security.SecurityElement.Escape(System.Net.WebUtility.HtmlDecode(title)) + "</image:title>\n");
 								}
 								System.Console.WriteLine("Regex matches");
 							}

@@ -17,7 +17,7 @@ namespace InformationManagerLogic.HtmlEditor
         }
 
 
-        public EditorHtmlDocument(string s)
+        public EditorHtmlDocument(string s) : this()
         {
             SetHTML(s);
         }

@@ -41,12 +41,14 @@ namespace InformationManagerLogic.HtmlEditor
         }
 
         /// <summary>
-        /// _images and _imagesWithoutPath persist across calls on the same instance, so images from
-        /// earlier documents are copied again.
+        /// _images and _imagesWithoutPath are cleared first, so only this document's images are
+        /// copied.
         /// </summary>
         private string CopyImages(string content)
         {
             if (_node == null) return content;
+            _images.Clear();
+            _imagesWithoutPath.Clear();
             // parse content and put all images in the node
             var doc2 = new HtmlAgilityPack.HtmlDocument();
             doc2.LoadHtml(content);

@@ -65,9 +65,10 @@ namespace InformationManagerLogic.Images
         /// </summary>
         public void SaveImage(Image img, string fileName, Size sz)
         {
+            Image resizedImage = null;
             if (img.Width != sz.Width || img.Height != sz.Height)
             {
-                img = ResizeImage(img, sz);
+                img = resizedImage = ResizeImage(img, sz);
             }
 
             if (Path.GetExtension(fileName).Equals(".png", StringComparison.InvariantCultureIgnoreCase))
@@ -79,11 +80,14 @@ namespace InformationManagerLogic.Images
             {
                 img.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
+
+            // Only the copy made here is released; the caller's image stays open.
+            resizedImage?.Dispose();
         }
 
         /// <summary>
         /// Both sizes are measured on the same resized image, so the comparison reflects the target
-        /// size. Sizes are whole kB, truncated. The resized bitmap is not disposed here.
+        /// size. Sizes are whole kB, truncated. The resized bitmap is disposed before returning.
         /// </summary>
         public ImageSaveInfo GetImageSaveInfo(Image img, Size sz)
         {
@@ -103,6 +107,7 @@ namespace InformationManagerLogic.Images
                 imageSaveInfo.PngSize = stream.Length / 1024;
             }
 
+            resizedImage.Dispose();
             return imageSaveInfo;
         }
 

@@ -227,7 +227,10 @@ namespace InformationManagerLogic.Model
 
             set
             {
-                Set(() => this.SelectedEditorType, ref _selectedEditorType, value);
+                if (Set(() => this.SelectedEditorType, ref _selectedEditorType, value))
+                {
+                    Dirty = true;
+                }
             }
         }
     }

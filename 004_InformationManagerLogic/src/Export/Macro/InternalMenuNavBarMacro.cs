@@ -38,8 +38,8 @@ namespace InformationManagerLogic.Export.Macro
                 }
             }
 
-            // The builder opens a div and a ul here but closes only the ul.
             sb.Append("\t</ul>" + System.Environment.NewLine);
+            sb.Append("</div>" + System.Environment.NewLine);
 
             input.Replace(GetTag(), sb.ToString());
         }

@@ -6,7 +6,7 @@ namespace InformationManagerLogic.Export.Macro
     public class SitemapMacro : AExportMacro
     {
         /// <summary>
-        /// This builder is a field and is only ever appended to. It is never cleared between calls.
+        /// This builder is a field; each call starts it anew, so every page gets one sitemap.
         /// </summary>
         private StringBuilder _sitemap = new StringBuilder();
         private DirectoryNode _currentNode;
@@ -14,6 +14,7 @@ namespace InformationManagerLogic.Export.Macro
         public override void DoProcess(ref StringBuilder input, DirectoryNode node)
         {
             _currentNode = node;
+            _sitemap.Clear();
             // The map always starts at the project root, not at the current node.
             CreateSitemap(ProjectLogic.Instance.ProjectData.Root);            
             input.Replace(GetTag(), _sitemap.ToString());
