@@ -223,14 +223,7 @@ namespace InformationManagerLogic.CHM
 
 		protected override void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (e.Error != null)
-			{
-				Target.Done(null, e.Error.Message);
-			}
-			else
-			{
-				Target.Done(e.Result, LogicRes.Exporter_ExportSuccess);
-			}
+			base.BackgroundWorker_RunWorkerCompleted(sender, e);
 		}
 
 		protected override void BaseBackgroundTask_DoWork(object sender, DoWorkEventArgs e)
