@@ -1,5 +1,5 @@
 // Stands in for Telerik.Windows.Documents.Fixed.Model.ColorSpaces.RgbColor:
-// a small working replacement written from the callers in 001_TorroZa.
+// a small working replacement written from the callers in TorroZa.
 namespace Telerik.Windows.Documents.Fixed.Model.ColorSpaces
 {
     public class RgbColor

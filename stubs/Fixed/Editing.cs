@@ -1,5 +1,5 @@
 // Stands in for Telerik.Windows.Documents.Fixed.Model.Editing (FixedContentEditor, Block) and its
-// Flow.HorizontalAlignment: a small working replacement written from the callers in 001_TorroZa.
+// Flow.HorizontalAlignment: a small working replacement written from the callers in TorroZa.
 // Units are 1/96 inch with y down from the top edge; text is drawn with iTextSharp's built-in fonts.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stands in for Telerik.Windows.Documents.Fixed.Model.Fonts (FontsRepository, FontBase):
-// a small working replacement written from the callers in 001_TorroZa, using iTextSharp's built-in fonts.
+// a small working replacement written from the callers in TorroZa, using iTextSharp's built-in fonts.
 using iTextSharp.text.pdf;
 
 namespace Telerik.Windows.Documents.Fixed.Model.Fonts

@@ -1,5 +1,5 @@
 // Stands in for Telerik.Windows.Documents.Fixed.Model (RadFixedDocument, RadFixedPage, document info):
-// a small working replacement written from the callers in 001_TorroZa, handing on to iTextSharp.
+// a small working replacement written from the callers in TorroZa, handing on to iTextSharp.
 using System;
 using System.Collections.Generic;
 using System.Linq;

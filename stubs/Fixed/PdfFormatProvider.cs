@@ -1,5 +1,5 @@
 // Stands in for Telerik.Windows.Documents.Fixed.FormatProviders.Pdf.PdfFormatProvider:
-// a small working replacement written from the callers in 001_TorroZa. Import reads a PDF with
+// a small working replacement written from the callers in TorroZa. Import reads a PDF with
 // iTextSharp's PdfReader (page size as shown, with /Rotate); Export writes each page (the imported
 // page below, turned back by its /Rotate, then the drawings).
 using System;
