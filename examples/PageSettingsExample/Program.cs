@@ -26,7 +26,7 @@ namespace PageSettingsExample
             doc.Header.TextLeft = Resources.PlaceholderTitle;
             doc.Header.TextRight = Resources.PlaceholderAuthor;
             doc.Footer.TextMiddle = "Page " + Resources.PlaceholderPageNumber + " of " + Resources.PlaceholderPageNumbers;
-            doc.LeftBorderOptions.Text = "Left border: " + Resources.PlathholderFilename;
+            doc.LeftBorderOptions.Text = "Left border: " + Resources.PlaceholderFilename;
             doc.LeftBorderOptions.PrintPuncherMark = true;
             doc.LeftBorderOptions.PrintFoldMarks = DINType.A4TypeA;
             doc.WatermarkShareware = "Shareware";

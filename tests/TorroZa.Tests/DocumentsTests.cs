@@ -90,7 +90,7 @@ namespace TorroZa.Tests
         {
             Documents doc = new Documents(MakeTwoPagePdf());
             doc.DocInfos.Title = "Report";
-            doc.Header.TextRight = Resources.PlaceholderTitle + " / " + Resources.PlathholderFilename;
+            doc.Header.TextRight = Resources.PlaceholderTitle + " / " + Resources.PlaceholderFilename;
             doc.Footer.TextMiddle = "Page " + Resources.PlaceholderPageNumber + " of " + Resources.PlaceholderPageNumbers;
             doc.Footer.TextRight = "Foot";
             doc.LeftBorderOptions.Text = "Side";

@@ -173,11 +173,11 @@ namespace TorroZa.Controls
         }
         private void toolBtnPath_Click(object sender, RoutedEventArgs e)
         {
-            InsertPlaceholder(Properties.Resources.PlatholderPath);
+            InsertPlaceholder(Properties.Resources.PlaceholderPath);
         }
         private void toolBtnFilename_Click(object sender, RoutedEventArgs e)
         {
-            InsertPlaceholder(Properties.Resources.PlathholderFilename);
+            InsertPlaceholder(Properties.Resources.PlaceholderFilename);
         }
         private void toolBtnDate_Click(object sender, RoutedEventArgs e)
         {

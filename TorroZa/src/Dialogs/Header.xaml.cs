@@ -20,12 +20,12 @@ namespace TorroZa.Dialogs
         /// Initializes a new instance of the <see cref="Header"></see> class.
         /// </summary>
         /// 
-        /// <param name="footerOptions">Options for controlling the header.</param>
-        public Header(HeaderFooterOptions footerOptions)
+        /// <param name="headerOptions">Options for controlling the header.</param>
+        public Header(HeaderFooterOptions headerOptions)
         {
             // Unlike Footer, null is not replaced here, so the caller must pass an instance for
             // the section control, which inherits DataContext, to edit.
-            HeaderFooterOptions = footerOptions;
+            HeaderFooterOptions = headerOptions;
             this.DataContext = HeaderFooterOptions;
             InitializeComponent();
         }

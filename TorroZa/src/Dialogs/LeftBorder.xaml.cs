@@ -49,13 +49,13 @@ namespace TorroZa.Dialogs
                 // Selected text is replaced by the placeholder. Example: text "abcdef" with
                 // SelectionStart 2 and SelectionLength 3 gives "ab" + placeholder + "f", with the
                 // caret at 2 plus the placeholder length.
-                int index = txtVerticalText.SelectionLength;
+                int selectionLength = txtVerticalText.SelectionLength;
                 int selectionStart = txtVerticalText.SelectionStart;
                 string text = txtVerticalText.Text;
 
                 // With no selection nothing is removed, and the placeholder goes in at the caret.
-                if (index > 0)
-                    text = text.Remove(selectionStart, index);
+                if (selectionLength > 0)
+                    text = text.Remove(selectionStart, selectionLength);
 
                 text = text.Insert(selectionStart, placeholder);
 
@@ -101,7 +101,7 @@ namespace TorroZa.Dialogs
         /// <param name="e">Routed event information.</param>
         private void toolBtnPath_Click(object sender, RoutedEventArgs e)
         {
-            InsertPlaceholder(TorroZa.Properties.Resources.PlatholderPath);
+            InsertPlaceholder(TorroZa.Properties.Resources.PlaceholderPath);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace TorroZa.Dialogs
         /// <param name="e">Routed event information.</param>
         private void toolBtnFilename_Click(object sender, RoutedEventArgs e)
         {
-            InsertPlaceholder(TorroZa.Properties.Resources.PlathholderFilename);
+            InsertPlaceholder(TorroZa.Properties.Resources.PlaceholderFilename);
         }
 
         /// <summary>

@@ -379,11 +379,11 @@ namespace TorroZa.Logic
 
                 Block block = CreateTextBlock(text, 11, rgbColorBlack, HorizontalAlignment.Right);
 
-                double leftMM = ConvertMillimeterToPoint(BorderRight * 10);
+                double rightMM = ConvertMillimeterToPoint(BorderRight * 10);
                 double topMM = ConvertMillimeterToPoint(BorderTop * 10);
 
                 Size sz = block.Measure(new Size(page.Size.Width - 10, page.Size.Height - 10));
-                editor.Position.Translate(page.Size.Width - leftMM - sz.Width, topMM / 2);
+                editor.Position.Translate(page.Size.Width - rightMM - sz.Width, topMM / 2);
                 editor.DrawBlock(block, sz);
             }
         }
@@ -433,13 +433,13 @@ namespace TorroZa.Logic
 
                 Block block = CreateTextBlock(text, 11, rgbColorBlack, HorizontalAlignment.Right);
 
-                double leftMM = ConvertMillimeterToPoint(BorderRight * 10);
+                double rightMM = ConvertMillimeterToPoint(BorderRight * 10);
                 double bottomMM = ConvertMillimeterToPoint(BorderBottom * 10);
 
                 Size sz = block.Measure(new Size(page.Size.Width - 10, page.Size.Height - 10));
                 // The right footer's right edge sits BorderRight in from the page edge, because
                 // the measured width is subtracted.
-                editor.Position.Translate(page.Size.Width - leftMM - sz.Width, page.Size.Height - bottomMM + 5);
+                editor.Position.Translate(page.Size.Width - rightMM - sz.Width, page.Size.Height - bottomMM + 5);
                 editor.DrawBlock(block, sz);
             }
         }
@@ -514,8 +514,8 @@ namespace TorroZa.Logic
             // GetFullPath resolves a relative name against the current directory.
             if (!String.IsNullOrWhiteSpace(DocInfos.Filename))
             {
-                text = text.Replace(Resources.PlathholderFilename, Path.GetFileName(DocInfos.Filename));
-                text = text.Replace(Resources.PlatholderPath, Path.GetFullPath(DocInfos.Filename));
+                text = text.Replace(Resources.PlaceholderFilename, Path.GetFileName(DocInfos.Filename));
+                text = text.Replace(Resources.PlaceholderPath, Path.GetFullPath(DocInfos.Filename));
             }
 
             return text;

@@ -365,18 +365,18 @@ namespace TorroZa.Properties {
         /// <summary>
         ///   Looks up a localized string similar to Enter the full file name.
         /// </summary>
-        public static string PlathholderFilename {
+        public static string PlaceholderFilename {
             get {
-                return ResourceManager.GetString("PlathholderFilename", resourceCulture);
+                return ResourceManager.GetString("PlaceholderFilename", resourceCulture);
             }
         }
         
         /// <summary>
         ///   Looks up a localized string similar to Enter the directory location.
         /// </summary>
-        public static string PlatholderPath {
+        public static string PlaceholderPath {
             get {
-                return ResourceManager.GetString("PlatholderPath", resourceCulture);
+                return ResourceManager.GetString("PlaceholderPath", resourceCulture);
             }
         }
         
