@@ -15,15 +15,15 @@ namespace HelpCreatorExporter
             
             // GetCommandLineArgs includes the executable path at index 0, so the three user
             // arguments sit at 1..3 and a valid call has exactly four entries.
-            string[] args2 = System.Environment.GetCommandLineArgs();
+            string[] commandLineArgs = System.Environment.GetCommandLineArgs();
             
             //HelpCreatorExporter.exe projectfile exportdir exporttype
 
-            if (args2.Length == 4)
+            if (commandLineArgs.Length == 4)
             {
-                string projectfile = args2[1];
-                string exportdir = args2[2];
-                string exporttype = args2[3];
+                string projectfile = commandLineArgs[1];
+                string exportdir = commandLineArgs[2];
+                string exporttype = commandLineArgs[3];
 
                 // Relative project and export paths are resolved against the working directory,
                 // not the executable's folder.

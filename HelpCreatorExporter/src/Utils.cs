@@ -10,12 +10,12 @@ namespace HelpCreatorExporter
         /// </summary>
         public static void LoadNodeSettings(List<DirectoryNode> nodes)
         {
-            foreach (DirectoryNode n1 in nodes)
+            foreach (DirectoryNode node in nodes)
             {
-                n1.NodeSettings.Load();
-                if (n1.Children.Count > 0)
+                node.NodeSettings.Load();
+                if (node.Children.Count > 0)
                 {
-                    Utils.LoadNodeSettings(n1.Children);
+                    Utils.LoadNodeSettings(node.Children);
                 }
             }
         }
