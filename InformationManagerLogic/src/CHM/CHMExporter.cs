@@ -213,7 +213,6 @@ namespace InformationManagerLogic.CHM
 
 		private void LoadTemplates()
 		{
-			string tempPath = System.IO.Path.GetTempPath();
 			_projectFileString = DALogic.FileLogic.TextFiles.OpenAppTextFile(@"res\chm\chm_project.hhp");
 			_toc = DALogic.FileLogic.TextFiles.OpenAppTextFile(@"res\chm\toc.hhc");
 			_index = DALogic.FileLogic.TextFiles.OpenAppTextFile(@"res\chm\index.hhk");
@@ -287,9 +286,7 @@ namespace InformationManagerLogic.CHM
 					if (child.NodeSettings.MetaSettings.HelpId != "")
 					{
 
-						string u = ExportHelper.GetLinkFromRoot(child);
-						KeyValuePair<string, string>  t = new KeyValuePair<string, string>(child.NodeSettings.MetaSettings.HelpId,u);
-						_helpIdList.Add(t);
+						_helpIdList.Add(new KeyValuePair<string, string>(child.NodeSettings.MetaSettings.HelpId, ExportHelper.GetLinkFromRoot(child)));
 					}
 					if (child.Children.Count > 0)
 					{

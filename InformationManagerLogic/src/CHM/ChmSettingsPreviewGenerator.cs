@@ -12,14 +12,14 @@ namespace InformationManagerLogic.CHM
 	/// </summary>
 	public class ChmSettingsPreviewGenerator : IPreviewGenerator
 	{
-		private string _templateName = "";
-		public string ThemeName { get => _templateName; set => _templateName = value; }
+		private string _themeName = "";
+		public string ThemeName { get => _themeName; set => _themeName = value; }
 
 		public string GeneratePreview(string content)
 		{
-			string previewFile = DALogic.FileLogic.FileSystem.GetAppTempDirectory("preview_chm");
-			string previewIndex = Path.Combine(previewFile, "index.html");
-			ExportHelper.CopyBootstrapToFolder(previewFile);
+			string previewFolder = DALogic.FileLogic.FileSystem.GetAppTempDirectory("preview_chm");
+			string previewIndex = Path.Combine(previewFolder, "index.html");
+			ExportHelper.CopyBootstrapToFolder(previewFolder);
 
 
 			string htmlFile = "preview_" + AppSettings.Lang + ".html";
@@ -32,14 +32,14 @@ namespace InformationManagerLogic.CHM
 			content = content.Replace("<!--author-->", "");
 
             // An empty or unknown theme name leaves the default Bootstrap stylesheet in place.
-            if (_templateName != "")
+            if (_themeName != "")
             {
-				string origTemplate = System.IO.Path.Combine(BootstrapThemeLogic.GetThemePath(), _templateName.ToLower() + ".min.css");
-				if (System.IO.File.Exists(origTemplate))
+				string themeFile = System.IO.Path.Combine(BootstrapThemeLogic.GetThemePath(), _themeName.ToLower() + ".min.css");
+				if (System.IO.File.Exists(themeFile))
 				{
-					string chmPath = System.IO.Path.Combine(previewFile,"_support","css");
-					chmPath = System.IO.Path.Combine(chmPath, "bootstrap.min.css");
-					System.IO.File.Copy(origTemplate, chmPath, true);
+					string targetPath = System.IO.Path.Combine(previewFolder,"_support","css");
+					targetPath = System.IO.Path.Combine(targetPath, "bootstrap.min.css");
+					System.IO.File.Copy(themeFile, targetPath, true);
 				}
 			}
 

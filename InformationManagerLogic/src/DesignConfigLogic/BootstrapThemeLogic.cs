@@ -23,14 +23,13 @@ namespace InformationManagerLogic.DesignConfigLogic
 			// This content is also inserted by the generator itself, so replacing the marker here
 			// only matters if the template keeps a copy of it.
 			string temp = TextFiles.OpenAppTextFile(@"res\chm\preview_" + AppSettings.Lang + ".html");
-			string breadcrumpTemp = TextFiles.OpenAppTextFile(@"res\chm\preview_bread_" + AppSettings.Lang + ".html");
 			previewTemplate = previewTemplate.Replace("<!-- content -->", temp);
 			return _generator.GeneratePreview(previewTemplate);
 		}
 
 		public List<string> GetThemeList()
 		{
-			List<string> templates = new List<string>();
+			List<string> themes = new List<string>();
 			foreach (string file in System.IO.Directory.GetFiles(GetThemePath()))
 			{
 
@@ -38,39 +37,39 @@ namespace InformationManagerLogic.DesignConfigLogic
 				// file is counted to avoid listing the theme twice.
 				if (!file.EndsWith(".min.css"))
 				{
-					string tmpTemplate = System.IO.Path.GetFileNameWithoutExtension(file);
+					string theme = System.IO.Path.GetFileNameWithoutExtension(file);
 					// The first letter is capitalised for display, for example "darkly" becomes
 					// "Darkly". An empty file name would throw here.
-					tmpTemplate = tmpTemplate.Substring(0, 1).ToUpper() + tmpTemplate.Substring(1);
-					if (tmpTemplate == "Standard")
+					theme = theme.Substring(0, 1).ToUpper() + theme.Substring(1);
+					if (theme == "Standard")
 					{
 						// "Standard" is always placed first so it acts as the default entry.
-						templates.Insert(0, tmpTemplate);
+						themes.Insert(0, theme);
 					}
 					else
 					{
-						templates.Add(tmpTemplate);
+						themes.Add(theme);
 					}
 				}
 			}
-			return templates;
+			return themes;
 		}
 
-		public static void CopyTheme(string templateName, string targetDir)
+		public static void CopyTheme(string themeName, string targetDir)
 		{
-			if (templateName != "")
+			if (themeName != "")
 			{
 				// Theme names are lowercased to find the file, which reverses the capitalisation
 				// done in GetThemeList.
-				string origTemplate = System.IO.Path.Combine(GetThemePath(), templateName.ToLower() + ".min.css");
-				if (System.IO.File.Exists(origTemplate))
+				string themeFile = System.IO.Path.Combine(GetThemePath(), themeName.ToLower() + ".min.css");
+				if (System.IO.File.Exists(themeFile))
 				{
-					string chmPath = System.IO.Path.Combine(targetDir, "_support", "css");
-					chmPath = System.IO.Path.Combine(chmPath, "bootstrap.min.css");
+					string targetPath = System.IO.Path.Combine(targetDir, "_support", "css");
+					targetPath = System.IO.Path.Combine(targetPath, "bootstrap.min.css");
 					// The theme overwrites the standard bootstrap.min.css, so pages keep their
 					// stylesheet link and the copy must run after the Bootstrap files are in
 					// place.
-					System.IO.File.Copy(origTemplate, chmPath, true);
+					System.IO.File.Copy(themeFile, targetPath, true);
 				}
 			}
 		}
