@@ -19,7 +19,7 @@ namespace InformationManagerLogic.Export
 	/// </summary>
 	public abstract class ABaseExporter : BaseBackgroundTask
 	{
-		public delegate void delNotifyOfProgress(ExportProgress _exportProgress);
+		public delegate void delNotifyOfProgress(ExportProgress exportProgress);
 		public event delNotifyOfProgress NotifyOfProgress;
 
 		public Thread ExportThread
@@ -99,14 +99,14 @@ namespace InformationManagerLogic.Export
 		/// </summary>
 		protected int CountEntities(DirectoryNode node)
 		{
-			var x = node.Children.Count;
+			var count = node.Children.Count;
 
 			foreach (var child in node.Children)
 			{
-				x += CountEntities(child);
+				count += CountEntities(child);
 			}
 
-			return x;
+			return count;
 		}
 
 		/// <summary>

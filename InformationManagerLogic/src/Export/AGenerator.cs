@@ -105,7 +105,7 @@ namespace InformationManagerLogic.Export
 				int startposition = content.IndexOf(startselection);
 				// Without search, everything from the start marker to the end of the end marker is
 				// removed; if either marker is missing, the markers stay in the page.
-				int endposition = content.ToString().IndexOf(endselection);
+				int endposition = content.IndexOf(endselection);
 				if (startposition != -1 && endposition != -1)
 				{
 					string removeString = content.Substring(startposition, endposition - startposition + endselection.Length);
@@ -128,7 +128,7 @@ namespace InformationManagerLogic.Export
 		/// Each set field removes any matching tag inside head and adds a new one just before
 		/// &lt;/head&gt;.
 		/// </summary>
-		protected void InsertMetaData(MetaSettings _meta)
+		protected void InsertMetaData(MetaSettings meta)
 		{
 			string content = _content.ToString();
 
@@ -137,48 +137,48 @@ namespace InformationManagerLogic.Export
 
 			string MetaHeadData = "";
 
-			if ((_meta.Title != null) && (_meta.Title != ""))
+			if ((meta.Title != null) && (meta.Title != ""))
 			{
 				pFrom = content.IndexOf("<title>", 0, System.StringComparison.OrdinalIgnoreCase);
 				// The title is removed only when <title> appears after position 0.
 				pTo = content.IndexOf("</title>", 0, System.StringComparison.OrdinalIgnoreCase) + "</title>".Length;
 				if (pFrom > 0) content = content.Remove(pFrom, pTo - pFrom);
-				MetaHeadData += "<title>" + _meta.Title + "</title>\n";
+				MetaHeadData += "<title>" + meta.Title + "</title>\n";
 			}
 
-			if ((_meta.Author != null) && (_meta.Author != ""))
+			if ((meta.Author != null) && (meta.Author != ""))
 			{
 				content = RemoveMetaTags(content, "author");
-				MetaHeadData += "<meta name=\"author\" content=\"" + _meta.Author + "\">\n";
+				MetaHeadData += "<meta name=\"author\" content=\"" + meta.Author + "\">\n";
 			}
 
-			if ((_meta.Description != null) && (_meta.Description != ""))
+			if ((meta.Description != null) && (meta.Description != ""))
 			{
 				content = RemoveMetaTags(content, "description");
-				MetaHeadData += "<meta name=\"description\" content=\"" + _meta.Description + "\">\n";
+				MetaHeadData += "<meta name=\"description\" content=\"" + meta.Description + "\">\n";
 			}
 
-			if ((_meta.Keywords != null) && (_meta.Keywords != ""))
+			if ((meta.Keywords != null) && (meta.Keywords != ""))
 			{
 				content = RemoveMetaTags(content, "keywords");
-				MetaHeadData += "<meta name=\"keywords\" content=\"" + _meta.Keywords + "\">\n";
+				MetaHeadData += "<meta name=\"keywords\" content=\"" + meta.Keywords + "\">\n";
 			}
 
-			if (_meta.IsDate)
+			if (meta.IsDate)
 			{
 				string Year, Month, Day, Hour, Minute, Second;
 				string Offsetstring = "";
 
-				Year = _meta.Date.Year.ToString();
-				Month = _meta.Date.Month.ToString("00");
-				Day = _meta.Date.Day.ToString("00");
+				Year = meta.Date.Year.ToString();
+				Month = meta.Date.Month.ToString("00");
+				Day = meta.Date.Day.ToString("00");
 				content = RemoveMetaTags(content, "date");
 
-				if (_meta.IsTime)
+				if (meta.IsTime)
 				{
-					Hour = _meta.Time.Hour.ToString("00");
-					Minute = _meta.Time.Minute.ToString("00");
-					Second = _meta.Time.Second.ToString("00");
+					Hour = meta.Time.Hour.ToString("00");
+					Minute = meta.Time.Minute.ToString("00");
+					Second = meta.Time.Second.ToString("00");
 
 					// Only whole hours of the standard offset are used, and daylight saving is
 					// ignored; an offset of 5:30 is written as "+05:00".
@@ -203,30 +203,30 @@ namespace InformationManagerLogic.Export
 			}
 
 			// Telephone:
-			if (_meta.IsTelephone)
+			if (meta.IsTelephone)
 			{
 				string telephonestring = "no";
 				content = RemoveMetaTags(content, "format-detection");
-				if (_meta.RecognizeTelephone) telephonestring = "yes";
+				if (meta.RecognizeTelephone) telephonestring = "yes";
 				MetaHeadData += "<meta name=\"format-detection\" content=\"telephone=" + telephonestring + "\">\n";
 			}
 
-			if (_meta.RobotsNoFollow && _meta.RobotsNoIndex)
+			if (meta.RobotsNoFollow && meta.RobotsNoIndex)
 			{
 				content = RemoveMetaTags(content, "robots");
 				MetaHeadData += "<meta name=\"robots\" content=\"noindex,nofollow\">\n";
 			}
 			else
 			{
-				if (_meta.RobotsNoIndex || _meta.RobotsNoFollow) content = RemoveMetaTags(content, "robots");
-				if (_meta.RobotsNoIndex) MetaHeadData += "<meta name=\"robots\" content=\"noindex\">\n";
-				if (_meta.RobotsNoFollow) MetaHeadData += "<meta name=\"robots\" content=\"nofollow\">\n";
+				if (meta.RobotsNoIndex || meta.RobotsNoFollow) content = RemoveMetaTags(content, "robots");
+				if (meta.RobotsNoIndex) MetaHeadData += "<meta name=\"robots\" content=\"noindex\">\n";
+				if (meta.RobotsNoFollow) MetaHeadData += "<meta name=\"robots\" content=\"nofollow\">\n";
 			}
 
-			if (_meta.CacheControl != CacheControls.None)
+			if (meta.CacheControl != CacheControls.None)
 			{
 				content = RemoveMetaHttpEqivTags(content, "cache-control");
-				switch (_meta.CacheControl)
+				switch (meta.CacheControl)
 				{
 					case CacheControls.Public: MetaHeadData += "<meta http-equiv=\"cache-control\" content=\"public\">\n"; break;
 					case CacheControls.Private: MetaHeadData += "<meta http-equiv=\"cache-control\" content=\"private\">\n"; break;
@@ -234,37 +234,37 @@ namespace InformationManagerLogic.Export
 					case CacheControls.NoStore: MetaHeadData += "<meta http-equiv=\"cache-control\" content=\"no-store\">\n"; break;
 				}
 			}
-			if (_meta.IsPragmaCacheControl)
+			if (meta.IsPragmaCacheControl)
 			{
 				content = RemoveMetaHttpEqivTags(content, "pragma");
 				MetaHeadData += "<meta http-equiv=\"pragma\" content=\"no-cache\">\n";
 			}
 			// A seconds value is written only when no expiry date is set; -1 or lower means none.
-			if ((_meta.IsDateExpires == false) && _meta.SecondsExpires > -1)
+			if ((meta.IsDateExpires == false) && meta.SecondsExpires > -1)
 			{
 				content = RemoveMetaHttpEqivTags(content, "expires");
-				MetaHeadData += "<meta http-equiv=\"expires\" content=\"" + _meta.SecondsExpires.ToString() + "\">\n";
+				MetaHeadData += "<meta http-equiv=\"expires\" content=\"" + meta.SecondsExpires.ToString() + "\">\n";
 			}
-			if (_meta.IsDateExpires)
+			if (meta.IsDateExpires)
 			{
 				string Year, Month, Day, Hour, Minute, Second;
 				string Weekday;
 				string Monthname;
 				content = RemoveMetaHttpEqivTags(content, "expires");
-				Year = _meta.DateExpires.Year.ToString();
-				int m = _meta.DateExpires.Month;
-				Day = _meta.DateExpires.Day.ToString("00");
-				var d = _meta.DateExpires.DayOfWeek;
+				Year = meta.DateExpires.Year.ToString();
+				int m = meta.DateExpires.Month;
+				Day = meta.DateExpires.Day.ToString("00");
+				var d = meta.DateExpires.DayOfWeek;
 				// Day and month names come from en-US, so the expires header reads like "Mon, 03
 				// Feb 2025 14:05:09 GMT" whatever the local culture.
 				var c = new System.Globalization.CultureInfo("en-US");
 				Weekday = c.DateTimeFormat.GetAbbreviatedDayName(d);
 				Monthname = c.DateTimeFormat.GetAbbreviatedMonthName(m);
-				if (_meta.IsTimeExpires)
+				if (meta.IsTimeExpires)
 				{
-					Hour = _meta.TimeExpires.Hour.ToString("00");
-					Minute = _meta.TimeExpires.Minute.ToString("00");
-					Second = _meta.TimeExpires.Second.ToString("00");
+					Hour = meta.TimeExpires.Hour.ToString("00");
+					Minute = meta.TimeExpires.Minute.ToString("00");
+					Second = meta.TimeExpires.Second.ToString("00");
 					MetaHeadData += "<meta http-equiv=\"expires\" content=\"" + Weekday + ", " + Day + " " + Monthname + " " + Year + " " + Hour + ":" + Minute + ":" + Second + " GMT\">\n";
 				}
 				else
@@ -291,13 +291,13 @@ namespace InformationManagerLogic.Export
 		private string RemoveMetaTags(string content, string metaname)
 		{
 			int pHeadStart = content.IndexOf("<head>");
-			int pHeadLength = content.IndexOf("</head>");
+			int pHeadEnd = content.IndexOf("</head>");
 			// The head range only gates the check; Replace then removes matching tags anywhere in
 			// the document.
 			Regex regex = new Regex(@"[<][ ]*(?i)meta[ ]*name[ ]*=[ ]*""[ ]*" + metaname + @"[ ]*""[^>]*>", RegexOptions.IgnoreCase);
-			if (pHeadStart >= 0 && pHeadLength >= 6)
+			if (pHeadStart >= 0 && pHeadEnd >= 6)
 			{
-				if (regex.Match(content, pHeadStart, pHeadLength - pHeadStart).Success)
+				if (regex.Match(content, pHeadStart, pHeadEnd - pHeadStart).Success)
 					content = regex.Replace(content, "");
 			}
 			return content;
@@ -306,11 +306,11 @@ namespace InformationManagerLogic.Export
 		private string RemoveMetaHttpEqivTags(string content, string metahttpequiv)
 		{
 			int pHeadStart = content.IndexOf("<head>");
-			int pHeadLength = content.IndexOf("</head>");
+			int pHeadEnd = content.IndexOf("</head>");
 			Regex regex = new Regex(@"[<][ ]*(?i)meta[ ]*http-equiv[ ]*=[ ]*""[ ]*" + metahttpequiv + @"[ ]*""[^>]*>", RegexOptions.IgnoreCase);
-			if (pHeadStart >= 0 && pHeadLength >= 6)
+			if (pHeadStart >= 0 && pHeadEnd >= 6)
 			{
-				if (regex.Match(content, pHeadStart, pHeadLength - pHeadStart).Success)
+				if (regex.Match(content, pHeadStart, pHeadEnd - pHeadStart).Success)
 					content = regex.Replace(content, "");
 			}
 			return content;
@@ -353,8 +353,8 @@ namespace InformationManagerLogic.Export
 		/// </summary>
 		public static string InsertPlaceHolders(string s)
 		{
-			List<PlaceholderData> dummyplaceholderlist = new List<PlaceholderData>(ProjectLogic.Instance.ProjectData.Design.Placeholders);
-			foreach(PlaceholderData placeholder in dummyplaceholderlist)
+			List<PlaceholderData> placeholders = new List<PlaceholderData>(ProjectLogic.Instance.ProjectData.Design.Placeholders);
+			foreach(PlaceholderData placeholder in placeholders)
 			{
 				string oldstring = "<!--" + placeholder.Id + "-->";
 				string newstring = placeholder.Content;
@@ -383,11 +383,11 @@ namespace InformationManagerLogic.Export
 		/// </summary>
 		public static string ReplacePageBreakComment(string content)
 		{
-			string x = TorroZa.Logic.Documents.PageBreakComment;
-			x = x.Replace("<!--", "&lt;!--");
-			x = x.Replace("-->", "--&gt;");
+			string escapedComment = TorroZa.Logic.Documents.PageBreakComment;
+			escapedComment = escapedComment.Replace("<!--", "&lt;!--");
+			escapedComment = escapedComment.Replace("-->", "--&gt;");
 
-			content = content.Replace(x, TorroZa.Logic.Documents.PageBreakComment);
+			content = content.Replace(escapedComment, TorroZa.Logic.Documents.PageBreakComment);
 			return content;
 		}
 	}

@@ -22,15 +22,15 @@ namespace InformationManagerLogic.Export
 			return str;
 		}
 
-		public static string GetNodePath(DirectoryNode node1, DirectoryNode node2)
+		public static string GetNodePath(DirectoryNode ancestor, DirectoryNode node)
 		{
-			// Returns an empty string unless node1 is an ancestor of node2; the labels collected
-			// are node2's ancestors, not node2 itself.
-			if (!TreeHelper.IsAncestor(ref node1, ref node2))
+			// Returns an empty string unless ancestor is an ancestor of node; the labels collected
+			// are node's ancestors, not node itself.
+			if (!TreeHelper.IsAncestor(ref ancestor, ref node))
 				return "";
 
 			List<string> list = new List<string>();
-			for (DirectoryNode tmp = node2; tmp != node1;)
+			for (DirectoryNode tmp = node; tmp != ancestor;)
 			{
 				if (tmp.Parent == null)
 					break;
@@ -47,10 +47,10 @@ namespace InformationManagerLogic.Export
 		/// Collects the parent and up to depth further ancestors; depth 0 yields at most two
 		/// levels.
 		/// </summary>
-		public static string GetNodePath(DirectoryNode node1, int depth)
+		public static string GetNodePath(DirectoryNode node, int depth)
 		{
 			List<string> list = new List<string>();
-			for (DirectoryNode tmp = node1; true;)
+			for (DirectoryNode tmp = node; true;)
 			{
 				if (tmp.Parent == null)
 					break;

@@ -18,8 +18,7 @@ namespace InformationManagerLogic.Export
 		public HtmlExporter(bool reportProgress, bool supportsCancellation, ProjectData data, string path)
 			: base(reportProgress, supportsCancellation, data, path)
 		{
-			var fullPath = global::System.IO.Path.GetFullPath(path);
-			_exportPath = fullPath;
+			_exportPath = System.IO.Path.GetFullPath(path);
 			// check project url
 			if (WebStringUtils.IsUrlValid(_project.GeneralSettings.UrlProject))
 			{
@@ -63,8 +62,8 @@ namespace InformationManagerLogic.Export
 			if (xmlStringBuilder != null)
 			{
 				xmlStringBuilder.Append("</urlset>");
-				string htmlTitleSitemap = global::System.IO.Path.Combine(_exportPath, _project.Root.GetExportPath()) + "\\sitemap.xml";
-				System.IO.File.WriteAllText(htmlTitleSitemap, xmlStringBuilder.ToString());
+				string sitemapFile = System.IO.Path.Combine(_exportPath, _project.Root.GetExportPath()) + "\\sitemap.xml";
+				System.IO.File.WriteAllText(sitemapFile, xmlStringBuilder.ToString());
 			}
 
 			CreateWebPImages();
@@ -89,20 +88,20 @@ namespace InformationManagerLogic.Export
 			//replace placeholder
 			tmpl = tmpl.Replace("//search data", json);
 			//write to export path
-			System.IO.File.WriteAllText(global::System.IO.Path.Combine(_exportPath, "search.js"), tmpl);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(_exportPath, "search.js"), tmpl);
 		}
 
 		private void CopyTemplateFiles()
 		{
 			string imgFolder = TemplateFileController.GetFileFolder();
-			var targetPath = global::System.IO.Path.Combine(_exportPath, "_support", "files");
+			var targetPath = System.IO.Path.Combine(_exportPath, "_support", "files");
 			FileSystem.CopyDirectory(imgFolder, targetPath);
 		}
 
 		private void CreateAdditionalFiles()
 		{
 			string css = _project.Design.CSS;
-			string path = global::System.IO.Path.Combine(global::System.IO.Path.Combine(_exportPath, "_support"), "additional.css");
+			string path = System.IO.Path.Combine(System.IO.Path.Combine(_exportPath, "_support"), "additional.css");
 			System.IO.File.WriteAllText(path, css);
 		}
 
@@ -131,13 +130,13 @@ namespace InformationManagerLogic.Export
 
 							if (match.Success)
 							{
-								string _img = match.Value;
-								string _alt = @"(?i)alt[ ]*=[ ]*""[^""]*""";
-								string _title = @"(?i)title[ ]*=[ ]*""[^""]*""";
-								Regex regex_alt = new Regex(_alt, RegexOptions.IgnoreCase);
-								Regex regex_title = new Regex(_title, RegexOptions.IgnoreCase);
-								Match match_title = regex_title.Match(_img);
-								Match match_alt = regex_alt.Match(_img);
+								string imgTag = match.Value;
+								string altPattern = @"(?i)alt[ ]*=[ ]*""[^""]*""";
+								string titlePattern = @"(?i)title[ ]*=[ ]*""[^""]*""";
+								Regex regex_alt = new Regex(altPattern, RegexOptions.IgnoreCase);
+								Regex regex_title = new Regex(titlePattern, RegexOptions.IgnoreCase);
+								Match match_title = regex_title.Match(imgTag);
+								Match match_alt = regex_alt.Match(imgTag);
 								int start;
 								int end;
 								if (match_alt.Success)

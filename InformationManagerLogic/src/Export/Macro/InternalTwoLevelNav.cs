@@ -48,7 +48,7 @@ namespace InformationManagerLogic.Export.Macro
         /// </summary>
         private string AddChildren(DirectoryNode firstLevelNode, DirectoryNode node)
         {
-            string a = "";
+            string links = "";
             foreach (DirectoryNode secondLevelNode in firstLevelNode.Children)
             {
                 string cls = "";
@@ -61,10 +61,10 @@ namespace InformationManagerLogic.Export.Macro
                         cls = " class=\"active\" ";
                     }
 
-                    a += "<a target=\"_top\" href=\"" + GetGoBack(node) + firstLevelNode.GetExportDirName() + "/" + secondLevelNode.GetExportDirName() + "/index.html\"" + cls + ">" + secondLevelNode.Label + "</a>" + System.Environment.NewLine;
+                    links += "<a target=\"_top\" href=\"" + GetGoBack(node) + firstLevelNode.GetExportDirName() + "/" + secondLevelNode.GetExportDirName() + "/index.html\"" + cls + ">" + secondLevelNode.Label + "</a>" + System.Environment.NewLine;
                 }
             }
-            return a;
+            return links;
         }
         
         /// <summary>

@@ -30,8 +30,8 @@ namespace InformationManagerLogic.Export.Macro
                 {
                     // Links are relative to the page currently being exported.
                     string link = ExportHelper.GetLink(child, _currentNode);
-                    string ink = "<li><a href=\"" + link + "\">" + GetLabel(child) + "</a></li>" + System.Environment.NewLine;
-                    _sitemap.Append(ink);
+                    string item = "<li><a href=\"" + link + "\">" + GetLabel(child) + "</a></li>" + System.Environment.NewLine;
+                    _sitemap.Append(item);
                     if (child.Children.Count > 0)
                     {
                         // Each subtree is nested as its own list inside the parent list.

@@ -22,7 +22,7 @@ namespace InformationManagerLogic.Export.Macro
 					
 					string singleNavString = "";
 					string relativePath = "";
-					for (int s = 0; s < depth; s++)
+					for (int i = 0; i < depth; i++)
 					{
 						relativePath += "../";
 					}

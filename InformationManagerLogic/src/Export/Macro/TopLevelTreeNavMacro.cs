@@ -16,8 +16,6 @@ namespace InformationManagerLogic.Export.Macro
 			{
 				if (!tl.NodeSettings.IsDraft())
 				{
-					int depth = TreeHelper.GetNodeDepth(node);
-					
 					string singleNavString = "";
 					string relativePath = ExportHelper.GetLink(tl, node);
 					string cssclass = "tree";
