@@ -76,7 +76,6 @@ namespace InformationManagerLogic
             loadProjectLogic.Load(fileName, _projectData);
             _projectData.Root.Load();
 
-            string projectDir = Path.GetDirectoryName(fileName);
             // Passing false means the tree is synchronised without a ProjectTreeChanged
             // notification. ProjectLoaded below covers that case.
             this.RefreshProject(false);
@@ -109,7 +108,6 @@ namespace InformationManagerLogic
             FolderReader folderReader = new FolderReader();
             DirectoryNode newRoot = folderReader.DirSearch(_projectData.ProjectPath);
 
-            TreeSync treeSync = new TreeSync();
             TreeSync.Syncronize(_projectData.Root, newRoot);
 
             if (notify)
@@ -326,11 +324,11 @@ namespace InformationManagerLogic
 			{
 				// SafeMode is off and MarkdownInHtml is on, so raw HTML in Markdown pages passes
 				// through and Markdown inside HTML blocks is still converted.
-				var BTmarkdown = new MarkdownDeep.Markdown();
-				BTmarkdown.ExtraMode = true;
-				BTmarkdown.SafeMode = false;
-				BTmarkdown.MarkdownInHtml = true;
-				content = BTmarkdown.Transform(content);
+				var markdown = new MarkdownDeep.Markdown();
+				markdown.ExtraMode = true;
+				markdown.SafeMode = false;
+				markdown.MarkdownInHtml = true;
+				content = markdown.Transform(content);
                 content = MarkdownGenerator.AdditionalReplacements(content);
 			}
 
@@ -553,8 +551,7 @@ namespace InformationManagerLogic
             string tempDir = Path.Combine(dir.Parent.FullName, guid);
 
 
-            DirectoryNode parent_node = TreeHelper.GetNode(folder.Parent.Id);
-            int index = parent_node.Children.IndexOf(folder);
+            DirectoryNode parentNode = TreeHelper.GetNode(folder.Parent.Id);
             Directory.Move(path, tempDir);
             try
             {
@@ -571,7 +568,7 @@ namespace InformationManagerLogic
 
             // Records the parent and the new label so the renamed node can be found again after
             // the tree is rebuilt.
-            ProjectData.RenameData.ParentID = parent_node.Id;
+            ProjectData.RenameData.ParentID = parentNode.Id;
             ProjectData.RenameData.NodeLabel = newName;
         }
 
@@ -673,7 +670,6 @@ namespace InformationManagerLogic
             if (parent == null)
                 return false;
 
-            int oldIdx = parent.Children.IndexOf(_projectData.SelectedNode);
             parent.Children.Remove(current);
             parent.Children.Insert(index, current);
             this.SelectNode(ref current);

@@ -50,11 +50,11 @@ namespace InformationManagerLogic.HtmlEditor
             _images.Clear();
             _imagesWithoutPath.Clear();
             // parse content and put all images in the node
-            var doc2 = new HtmlAgilityPack.HtmlDocument();
-            doc2.LoadHtml(content);
-            var qList = from p in  doc2.DocumentNode.Descendants("img") select p.GetAttributeValue("src", null);
-            var qList2 = from p in qList where !string.IsNullOrEmpty(p) select p;
-            foreach (var name in qList2)
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml(content);
+            var sources = from p in  doc.DocumentNode.Descendants("img") select p.GetAttributeValue("src", null);
+            var imageSources = from p in sources where !string.IsNullOrEmpty(p) select p;
+            foreach (var name in imageSources)
             {
                 var path = Path.Combine(_filePath, name);
                 // Only sources that resolve inside the document's folder and exist are taken, so

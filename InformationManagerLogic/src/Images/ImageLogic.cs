@@ -16,10 +16,8 @@ namespace InformationManagerLogic.Images
         /// </summary>
         public int GetYForX(int x, int y, int newX)
         {
-            var c1 = Convert.ToDouble(y);
-            var c2 = Convert.ToDouble(x);
-            var b = c1 / c2;
-            return Convert.ToInt32(newX * b);
+            var ratio = Convert.ToDouble(y) / Convert.ToDouble(x);
+            return Convert.ToInt32(newX * ratio);
         }
 
         /// <summary>
