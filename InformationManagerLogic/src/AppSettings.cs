@@ -13,7 +13,7 @@ namespace InformationManagerLogic
     /// </summary>
     public class AppSettings
     {
-        private const string APP_NAME = "DA-HelpCreator";
+        internal const string APP_NAME = "DA-HelpCreator";
         private const string SETTINGS_FILENAME = "settings.xml";
         private const string XML_ROOT = "xml";
 

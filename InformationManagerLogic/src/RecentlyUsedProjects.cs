@@ -17,7 +17,7 @@ namespace InformationManagerLogic
 
         private RecentlyUsedProjects()
         {
-            _fileName = Path.Combine(GlobalFunctions.GetAppDataPath("DA-HelpCreator"), "recent.txt");
+            _fileName = Path.Combine(GlobalFunctions.GetAppDataPath(AppSettings.APP_NAME), "recent.txt");
         }
 
         public static RecentlyUsedProjects GetInstance()
