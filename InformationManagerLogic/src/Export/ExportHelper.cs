@@ -24,8 +24,8 @@ namespace InformationManagerLogic.Export
 
 		public static string GetNodePath(DirectoryNode ancestor, DirectoryNode node)
 		{
-			// Returns an empty string unless ancestor is an ancestor of node; the labels collected
-			// are node's ancestors, not node itself.
+			// Returns an empty string unless ancestor lies on node's way to the root; the labels
+			// collected are node's ancestors, not node itself.
 			if (!TreeHelper.IsAncestor(ref ancestor, ref node))
 				return "";
 
