@@ -32,16 +32,7 @@ namespace InformationManagerLogic.CHM
 			content = content.Replace("<!--author-->", "");
 
             // An empty or unknown theme name leaves the default Bootstrap stylesheet in place.
-            if (_themeName != "")
-            {
-				string themeFile = System.IO.Path.Combine(BootstrapThemeLogic.GetThemePath(), _themeName.ToLower() + ".min.css");
-				if (System.IO.File.Exists(themeFile))
-				{
-					string targetPath = System.IO.Path.Combine(previewFolder,"_support","css");
-					targetPath = System.IO.Path.Combine(targetPath, "bootstrap.min.css");
-					System.IO.File.Copy(themeFile, targetPath, true);
-				}
-			}
+			BootstrapThemeLogic.CopyTheme(_themeName, previewFolder);
 
 			TextFiles.SaveTextFile(previewIndex, content);
 			return previewIndex;
